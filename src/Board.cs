@@ -12,8 +12,6 @@ using System.Threading;
 
 namespace ElraRex
 {
-    delegate void eventMouseDoubleClick(Part sender, MouseEventArgs e);
-    delegate void eventSelectedWire(Line _l);
     enum BOARD_STATUS { RUN, STEP, PAUSE };
     class Board : Control
     {

@@ -6,7 +6,7 @@ using ElraRex.Properties;
 
 namespace ElraRex
 {
-    class FND5101APartPin : PartPin
+    class FNDPartPin : PartPin
     {
         private Point m_LocationInPart = new Point(0, 0);
         private VBPowerPack.RectangleShape m_Led = new VBPowerPack.RectangleShape();
@@ -38,7 +38,7 @@ namespace ElraRex
             get { return m_Led; }
         }
 
-        public FND5101APartPin()
+        public FNDPartPin()
             : base()
         {
             m_Led.AccessibleRole = AccessibleRole.None;

@@ -3,7 +3,6 @@ using System.Linq;
 using Microsoft.VisualBasic.PowerPacks;
 using System.Drawing;
 using System.Windows.Forms;
-using ElraRex.기본파츠;
 
 namespace ElraRex
 {

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 namespace ElraRex
 {
-    delegate void eventMouseDoubleClick(object _o, MouseEventArgs e);
-
     class PartLibList
     {
         List<Part> m_Parts = new List<Part>();
