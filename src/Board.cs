@@ -316,6 +316,7 @@ namespace ElraRex
             set { m_pLines = value; }
         }
         private Point m_MouseDownPos = new Point(0, 0);
+        private bool m_bShapeMouseDown = false;
         public Point MouseDownPos
         {
             get { return m_MouseDownPos; }
@@ -474,6 +475,14 @@ namespace ElraRex
             if (e.Button == MouseButtons.Left)
             {
                 MouseDownPos = new Point(e.X, e.Y);
+                // A press that reached no part or wire starts a selection box at the press point.
+                SelectRectangle.Visible = !m_bShapeMouseDown;
+                m_bShapeMouseDown = false;
+                if (SelectRectangle.Visible)
+                {
+                    SelectClear(MouseDownPos);
+                    SelectRectangle.Location = MouseDownPos;
+                }
 
                 foreach (Shape s in oShapeContainer.Shapes)
                 {
@@ -519,6 +528,13 @@ namespace ElraRex
             if (e.Button == MouseButtons.Left)
             {
                 Cursor = Cursors.Hand;
+                if (SelectRectangle.Visible)
+                {
+                    // The box spans the press point and the pointer and selects what it touches.
+                    SelectRectangle.Size = new Size(Math.Abs(e.X - SelectStartPos.X), Math.Abs(e.Y - SelectStartPos.Y));
+                    SelectLocation = new Point(Math.Min(e.X, SelectStartPos.X), Math.Min(e.Y, SelectStartPos.Y));
+                    return;
+                }
                 Point p = new Point(0, 0);
                 // The empty branch keeps p.X at 0 while the pointer stays strictly within one grid
                 // step of the last snapped position.
@@ -581,6 +597,7 @@ namespace ElraRex
         }
         private void LineshapeContainer_MouseUp(object sender, MouseEventArgs e)
         {
+            SelectRectangle.Visible = false;
             if (ThreadRun != null)
             {
                 if (ThreadRun.ThreadState == System.Threading.ThreadState.Running)
@@ -1274,6 +1291,7 @@ namespace ElraRex
             if (e.Button == MouseButtons.Left)
             {
                 MouseDownPos = new Point(e.X, e.Y);
+                m_bShapeMouseDown = true;
 
                 if (sender is SELRALINLineShape)
                 {
@@ -1354,7 +1372,7 @@ namespace ElraRex
 
         /// <summary>
         /// The run loop never exits by itself; it ends only through ThreadAbort. Each pass steps
-        /// every part once under lock(this). RunTime advances only from the first part named "U1":
+        /// every part once under lock(this), unless the board is paused. RunTime advances only from the first part named "U1":
         /// cycles used times the clock period in µs, e.g. 12 cycles at 0.0625 µs add 0.75.
         /// </summary>
         public void FuncThreadRun()
@@ -1376,6 +1394,12 @@ namespace ElraRex
             }
             while (true)
             {
+                // While paused no part steps and RunTime stands still; Start sets RUN again.
+                if (BoardStatus == BOARD_STATUS.PAUSE)
+                {
+                    Thread.Sleep(1);
+                    continue;
+                }
                 lock (this)
                 {
                     foreach (Part p in Parts)
