@@ -129,7 +129,8 @@ namespace ElraRex
         public 
         double Value
         {
-            get { return m_dValue; }
+            // Reading gives the level the pin receives, as ReadValue() gives it.
+            get { return ReadValue(); }
             // Assigning copies this pin's TxPartsValue into the RxPartsValue of every connected
             // pin.
             set
