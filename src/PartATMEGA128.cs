@@ -654,7 +654,7 @@ namespace ElraRex {
         }
         #region override for DoWork()
         /// <summary>
-        /// Clears program memory, the register file and data memory (to 0xFF) before loading the
+        /// Clears program memory, the register file and data memory (to 0) before loading the
         /// hex file, so nothing from a previous run survives.
         /// </summary>
         public override void InitRun() {
@@ -667,7 +667,7 @@ namespace ElraRex {
                 ByteReg[i] = 0x00;
             }
             for (int i = 0; i < MAX_AVR_ADDRESS; i++) {
-                DataMemory[i] = 0b1111_1111;
+                DataMemory[i] = 0b0000_0000;
             }
             System.Diagnostics.Trace.Write("128 Init");
             #endregion
