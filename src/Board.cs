@@ -435,7 +435,7 @@ namespace ElraRex
         {
             if (ThreadRun == null)
             {
-                ThreadRun = new Thread(new ThreadStart(FuncThreadRun));
+                ThreadRun = new Thread(new ThreadStart(ThreadRunUntilAborted));
             }
 
 
@@ -445,6 +445,21 @@ namespace ElraRex
                 ThreadRun.Priority = ThreadPriority.Highest;
                 ThreadRun.Start();
                 RunTime = 0;
+            }
+        }
+        /// <summary>
+        /// The run thread returns when it is aborted instead of ending in the abort, which crashes
+        /// Mono on ARM64 as the thread exits.
+        /// </summary>
+        private void ThreadRunUntilAborted()
+        {
+            try
+            {
+                FuncThreadRun();
+            }
+            catch (ThreadAbortException)
+            {
+                Thread.ResetAbort();
             }
         }
         public void Pause()
