@@ -9,6 +9,7 @@ namespace ElraRex
     /// </summary>
     class frmMain : Form
     {
+        private System.ComponentModel.IContainer components;
         private Board m_Board;
         private Setup m_Setup = new Setup();
         private TreeView m_treePartLib;
@@ -31,15 +32,25 @@ namespace ElraRex
             InitializeComponent();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void InitializeComponent()
         {
+            components = new System.ComponentModel.Container();
             m_Board = new Board(this);
             PartLibList _partLibList = new PartLibList();
             m_treePartLib = _partLibList.ToTreeView();
             m_menuMain = new MenuStrip();
             m_statusMain = new StatusStrip();
             m_lblRunTime = new ToolStripStatusLabel();
-            m_timerRunTime = new Timer();
+            m_timerRunTime = new Timer(components);
             SuspendLayout();
 
             m_Board.Dock = DockStyle.Fill;
