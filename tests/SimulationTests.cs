@@ -1,0 +1,158 @@
+using System.Drawing;
+using Xunit;
+
+namespace ElraRex.Tests
+{
+    /// <summary>
+    /// Boards run from the window's Simulation menu, as a user runs them.
+    /// </summary>
+    public class SimulationTests
+    {
+        /// <summary>
+        /// LED1 (10,20) anode - REGISTER (20,20) - POWER (30,20).
+        /// </summary>
+        static PartLed1 LedCircuit(frmMain _main, uint _uiOhm)
+        {
+            PartLed1 led = (PartLed1)Bench.Place(_main, "LED1", 10, 20);
+            Part register = Bench.Place(_main, "REGISTER", 20, 20);
+            Part power = Bench.Place(_main, "POWER", 30, 20);
+            register.oPartsValue.RValue = _uiOhm;
+            Bench.Wire(_main.BOARD, led, "A", register, "1");
+            Bench.Wire(_main.BOARD, register, "2", power, "0");
+            return led;
+        }
+        static Color LedColor(PartLed1 _led)
+        {
+            return ((ShapeLed)_led.GetAllShape()[1]).FillColor;
+        }
+
+        [Fact]
+        public void RunReconnectsTheWiresAndLightsAnLedFedThroughAResistor()
+        {
+            using (frmMain main = new frmMain())
+            {
+                PartLed1 led = LedCircuit(main, 1000);
+                Assert.Empty(Bench.Pin(led, "A").ConnectingPin);
+                try
+                {
+                    Bench.Menu(main, "Simulation", "Run");
+                    Assert.True(Bench.WaitFor(() => LedColor(led) == Color.Red));
+                }
+                finally
+                {
+                    Bench.Menu(main, "Simulation", "Stop");
+                }
+            }
+        }
+
+        [Fact]
+        public void AnLedBelowTwoMilliampsStaysDark()
+        {
+            using (frmMain main = new frmMain())
+            {
+                // (5 - 0.7) V / 10 kOhm is 0.43 mA.
+                PartLed1 led = LedCircuit(main, 10000);
+                try
+                {
+                    Bench.Menu(main, "Simulation", "Run");
+                    Assert.True(Bench.WaitFor(() => main.BOARD.Parts[0].UseCycle == 0 && Bench.Pin(led, "A").RxPartsValue.RValue == 10000));
+                    Bench.WaitFor(() => false, 200);
+                    Assert.Equal(Color.White, LedColor(led));
+                }
+                finally
+                {
+                    Bench.Menu(main, "Simulation", "Stop");
+                }
+            }
+        }
+
+        /// <summary>
+        /// An ATMEGA128 runs pinb_to_porta.hex (PORTA = PINB, over and over) with SWITCH01 on PB0
+        /// and POWER on PB1.
+        /// </summary>
+        [Fact]
+        public void ProgramReadsPortBPinsWhileTheSwitchIsHeld()
+        {
+            using (frmMain main = new frmMain())
+            {
+                Board board = main.BOARD;
+                Part mcu = Bench.Place(main, "ATMEGA128", 2, 2);
+                mcu.PartGrid.HexaFileName = Bench.Data("pinb_to_porta.hex");
+                Part sw = Bench.Place(main, "SWITCH01", 30, 21);
+                Part power = Bench.Place(main, "POWER", 30, 25);
+                Bench.Wire(board, mcu, "PB0", sw, "I0");
+                Bench.Wire(board, mcu, "PB1", power, "0");
+                PartPin pa0 = Bench.Pin(mcu, "PA0"), pa1 = Bench.Pin(mcu, "PA1"), pa2 = Bench.Pin(mcu, "PA2");
+                try
+                {
+                    Bench.Menu(main, "Simulation", "Run");
+                    Assert.True(Bench.WaitFor(() => pa0.TxPartsValue.StartVoltage == 5 && pa1.TxPartsValue.StartVoltage == 5));
+                    Assert.Equal(0, pa2.TxPartsValue.StartVoltage);
+                    Assert.True(mcu.PartGrid.IsHexaFileGood);
+
+                    // The button sits at pixel (246,174), 37 px square.
+                    Bench.Press(board, 260, 190);
+                    Assert.True(Bench.WaitFor(() => pa0.TxPartsValue.StartVoltage == 0));
+                    Assert.Equal(5, pa1.TxPartsValue.StartVoltage);
+                    Bench.Release(board, 260, 190);
+                    Assert.True(Bench.WaitFor(() => pa0.TxPartsValue.StartVoltage == 5));
+                }
+                finally
+                {
+                    Bench.Menu(main, "Simulation", "Stop");
+                }
+            }
+        }
+
+        [Fact]
+        public void PauseHoldsTheRunAndStopEndsIt()
+        {
+            using (frmMain main = new frmMain())
+            {
+                Board board = main.BOARD;
+                Part mcu = Bench.Place(main, "ATMEGA128", 2, 2);
+                mcu.PartGrid.HexaFileName = Bench.Data("pinb_to_porta.hex");
+                try
+                {
+                    Bench.Menu(main, "Simulation", "Run");
+                    Assert.True(Bench.WaitFor(() => board.RunTime > 10));
+
+                    Bench.Menu(main, "Simulation", "Pause");
+                    Bench.WaitFor(() => false, 100);
+                    double dPaused = board.RunTime;
+                    int iPausedPC = mcu.NowPC;
+                    Bench.WaitFor(() => false, 300);
+                    Assert.Equal(dPaused, board.RunTime);
+                    Assert.Equal(iPausedPC, mcu.NowPC);
+
+                    Bench.Menu(main, "Simulation", "Run");
+                    Assert.True(Bench.WaitFor(() => board.RunTime > dPaused));
+                }
+                finally
+                {
+                    Bench.Menu(main, "Simulation", "Stop");
+                }
+                Assert.Null(board.ThreadRun);
+            }
+        }
+
+        [Fact]
+        public void AMissingHexFileMarksTheMcuBad()
+        {
+            using (frmMain main = new frmMain())
+            {
+                Part mcu = Bench.Place(main, "ATMEGA128", 2, 2);
+                mcu.PartGrid.HexaFileName = Bench.Data("missing.hex");
+                try
+                {
+                    Bench.Menu(main, "Simulation", "Run");
+                    Assert.True(Bench.WaitFor(() => !mcu.PartGrid.IsHexaFileGood));
+                }
+                finally
+                {
+                    Bench.Menu(main, "Simulation", "Stop");
+                }
+            }
+        }
+    }
+}
