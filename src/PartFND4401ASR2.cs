@@ -76,7 +76,7 @@ namespace ElraRex
 
             // These settings size and style the display control. GetAllControls hands it to the
             // container.
-            sevenSegment41.ArrayCount = 8;
+            sevenSegment41.ArrayCount = 4;
             sevenSegment41.DecimalShow = true;
             sevenSegment41.ElementPadding = new System.Windows.Forms.Padding(4);
             sevenSegment41.ElementWidth = 10;
