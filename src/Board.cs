@@ -1387,8 +1387,9 @@ namespace ElraRex
 
         /// <summary>
         /// The run loop never exits by itself; it ends only through ThreadAbort. Each pass steps
-        /// every part once under lock(this), unless the board is paused. RunTime advances only from the first part named "U1":
-        /// cycles used times the clock period in µs, e.g. 12 cycles at 0.0625 µs add 0.75.
+        /// every part once under lock(this), unless the board is paused. RunTime advances only from
+        /// the first part named "U1": cycles used times the clock period in µs, e.g. 12 cycles at
+        /// 0.0625 µs add 0.75.
         /// </summary>
         public void FuncThreadRun()
         {
