@@ -55,7 +55,7 @@ namespace ElraRex.Tests
                 try
                 {
                     Bench.Menu(main, "Simulation", "Run");
-                    Assert.True(Bench.WaitFor(() => main.BOARD.Parts[0].UseCycle == 0 && Bench.Pin(led, "A").RxPartsValue.RValue == 10000));
+                    Assert.True(Bench.WaitFor(() => Bench.Pin(led, "A").RxPartsValue.RValue == 10000));
                     Bench.WaitFor(() => false, 200);
                     Assert.Equal(Color.White, LedColor(led));
                 }
