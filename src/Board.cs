@@ -435,7 +435,7 @@ namespace ElraRex
         {
             if (ThreadRun == null)
             {
-                ThreadRun = new Thread(new ThreadStart(ThreadRunUntilAborted));
+                ThreadRun = new Thread(new ThreadStart(FuncThreadRun));
             }
 
 
@@ -443,23 +443,10 @@ namespace ElraRex
             if (ThreadRun.ThreadState == System.Threading.ThreadState.Unstarted)
             {
                 ThreadRun.Priority = ThreadPriority.Highest;
+                // A run left going does not keep the program from closing.
+                ThreadRun.IsBackground = true;
                 ThreadRun.Start();
                 RunTime = 0;
-            }
-        }
-        /// <summary>
-        /// The run thread returns when it is aborted instead of ending in the abort, which crashes
-        /// Mono on ARM64 as the thread exits.
-        /// </summary>
-        private void ThreadRunUntilAborted()
-        {
-            try
-            {
-                FuncThreadRun();
-            }
-            catch (ThreadAbortException)
-            {
-                Thread.ResetAbort();
             }
         }
         public void Pause()
@@ -470,13 +457,14 @@ namespace ElraRex
         {
         }
         /// <summary>
-        /// Aborting clears ThreadRun, so the next Start builds a new thread and resets RunTime.
+        /// Clearing ThreadRun ends the run thread after its current pass, so the next Start builds
+        /// a new thread and resets RunTime. The thread is not aborted: under Mono an abort can end
+        /// it inside lock(this) with the lock still held, or crash the process on ARM64.
         /// </summary>
         public void ThreadAbort()
         {
             if (ThreadRun != null)
             {
-                ThreadRun.Abort();
                 ThreadRun = null;
 
             }
@@ -1386,10 +1374,10 @@ namespace ElraRex
         }
 
         /// <summary>
-        /// The run loop never exits by itself; it ends only through ThreadAbort. Each pass steps
-        /// every part once under lock(this), unless the board is paused. RunTime advances only from
-        /// the first part named "U1": cycles used times the clock period in µs, e.g. 12 cycles at
-        /// 0.0625 µs add 0.75.
+        /// The run loop never exits by itself; it ends only through ThreadAbort, when the thread is no
+        /// longer the board's ThreadRun. Each pass steps every part once under lock(this), unless the
+        /// board is paused. RunTime advances only from the first part named "U1": cycles used times
+        /// the clock period in µs, e.g. 12 cycles at 0.0625 µs add 0.75.
         /// </summary>
         public void FuncThreadRun()
         {
@@ -1408,7 +1396,7 @@ namespace ElraRex
                 }
 
             }
-            while (true)
+            while (ThreadRun == Thread.CurrentThread)
             {
                 // While paused no part steps and RunTime stands still; Start sets RUN again.
                 if (BoardStatus == BOARD_STATUS.PAUSE)
