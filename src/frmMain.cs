@@ -117,9 +117,22 @@ namespace ElraRex
             BOARD.AddPart(_part);
         }
 
+        /// <summary>
+        /// Stops the run and waits for its last pass, answering the parts' calls to the window
+        /// meanwhile, so the board is not cleared or disposed under it.
+        /// </summary>
+        private void StopRun()
+        {
+            System.Threading.Thread _thread = BOARD.ThreadRun;
+            BOARD.ThreadAbort();
+            while (_thread != null && !_thread.Join(10))
+            {
+                Application.DoEvents();
+            }
+        }
         private void menuNew_Click(object sender, EventArgs e)
         {
-            BOARD.ThreadAbort();
+            StopRun();
             BOARD.Clear();
             BOARD.AddSelectRectangle();
             BOARD.WATSIMFileName = "";
@@ -131,7 +144,7 @@ namespace ElraRex
                 dlg.Filter = "Board (*.ini)|*.ini|All files (*.*)|*.*";
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
-                    BOARD.ThreadAbort();
+                    StopRun();
                     BOARD.LoadAll(dlg.FileName);
                 }
             }
@@ -187,7 +200,7 @@ namespace ElraRex
         }
         private void menuStop_Click(object sender, EventArgs e)
         {
-            BOARD.ThreadAbort();
+            StopRun();
         }
         private void menuAbout_Click(object sender, EventArgs e)
         {
@@ -202,7 +215,7 @@ namespace ElraRex
         }
         private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            BOARD.ThreadAbort();
+            StopRun();
         }
     }
 }
