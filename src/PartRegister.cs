@@ -89,7 +89,8 @@ namespace ElraRex
         public
         override void InitRun()
         {
-            // Resets only outputs; the Rx snapshots are kept.
+            // Resets only outputs and marks both pins changed, so the next DoWork sends again;
+            // the Rx snapshots are kept.
             partPin1.TxPartsValue.Clear();
             partPin2.TxPartsValue.Clear();
             partPin1.ValueChange = true;
@@ -102,8 +103,10 @@ namespace ElraRex
         public
         override int DoWork()
         {
-            // Does nothing unless either pin received something new since the last snapshot.
-            if (partPin1.RxBeforePartsValue.IsSame(partPin1.RxPartsValue) &&
+            // Does nothing unless either pin received something new since the last snapshot, or
+            // InitRun marked the pins changed.
+            if (!partPin1.ValueChange && !partPin2.ValueChange &&
+                partPin1.RxBeforePartsValue.IsSame(partPin1.RxPartsValue) &&
                 partPin2.RxBeforePartsValue.IsSame(partPin2.RxPartsValue))
             {
             }
@@ -131,6 +134,8 @@ namespace ElraRex
                 // Snapshot after sending, so the next call stays idle until a new value arrives.
                 partPin1.RxBeforePartsValue.Copy(partPin1.RxPartsValue);
                 partPin2.RxBeforePartsValue.Copy(partPin2.RxPartsValue);
+                partPin1.ValueChange = false;
+                partPin2.ValueChange = false;
             }
 
             // Always reports 1, whether or not anything was sent.

@@ -11,12 +11,13 @@ namespace ElraRex.Tests
         /// <summary>
         /// LED1 (10,20) anode - REGISTER (20,20) - POWER (30,20).
         /// </summary>
-        static PartLed1 LedCircuit(frmMain _main, uint _uiOhm)
+        static PartLed1 LedCircuit(frmMain _main, uint _uiOhm, double _dVolt = 5)
         {
             PartLed1 led = (PartLed1)Bench.Place(_main, "LED1", 10, 20);
             Part register = Bench.Place(_main, "REGISTER", 20, 20);
             Part power = Bench.Place(_main, "POWER", 30, 20);
             register.oPartsValue.RValue = _uiOhm;
+            power.PartGrid.Voltage = _dVolt;
             Bench.Wire(_main.BOARD, led, "A", register, "1");
             Bench.Wire(_main.BOARD, register, "2", power, "0");
             return led;
@@ -45,23 +46,30 @@ namespace ElraRex.Tests
             }
         }
 
+        /// <summary>
+        /// (1 - 0.7) V / 1 kOhm is 0.3 mA. The second run starts from the LED's own reset level,
+        /// 4.999 V, which would light it until the resistor sends the supply's level again.
+        /// </summary>
         [Fact]
-        public void AnLedBelowTwoMilliampsStaysDark()
+        public void AnLedBelowTwoMilliampsStaysDarkOnASecondRun()
         {
             using (frmMain main = new frmMain())
             {
-                // (5 - 0.7) V / 10 kOhm is 0.43 mA.
-                PartLed1 led = LedCircuit(main, 10000);
-                try
+                PartLed1 led = LedCircuit(main, 1000, 1);
+                PartPin anode = Bench.Pin(led, "A");
+                for (int iRun = 0; iRun < 2; ++iRun)
                 {
-                    Bench.Menu(main, "Simulation", "Run");
-                    Assert.True(Bench.WaitFor(() => Bench.Pin(led, "A").RxPartsValue.RValue == 10000));
-                    Bench.WaitFor(() => false, 200);
-                    Assert.Equal(Color.White, LedColor(led));
-                }
-                finally
-                {
-                    Bench.Menu(main, "Simulation", "Stop");
+                    try
+                    {
+                        Bench.Menu(main, "Simulation", "Run");
+                        Assert.True(Bench.WaitFor(() => anode.RxPartsValue.StartVoltage == 1 && anode.RxPartsValue.RValue == 1000));
+                        Bench.WaitFor(() => false, 200);
+                        Assert.Equal(Color.White, LedColor(led));
+                    }
+                    finally
+                    {
+                        Bench.Menu(main, "Simulation", "Stop");
+                    }
                 }
             }
         }
