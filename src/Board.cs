@@ -69,7 +69,9 @@ namespace ElraRex
             // Renaming happens before the part joins Parts, so the part is never compared against
             // itself.
             _p.UnitName = VerifyUnitName(_p.UnitName);
-            Parts.Add(_p);
+            // A new list takes the part, so a run thread stepping the old list is not changed
+            // under it; its next pass steps the new one.
+            Parts = new List<Part>(Parts) { _p };
             try
             {
                 // A failure while adding the part's controls is swallowed, so the part stays on
@@ -92,7 +94,9 @@ namespace ElraRex
             {
                 oShapeContainer.Controls.Remove(c);
             }
-            Parts.Remove(_p);
+            List<Part> parts = new List<Part>(Parts);
+            parts.Remove(_p);
+            Parts = parts;
         }
         /// <summary>
         /// Finds the group that holds the wire and replaces it with the pieces RemoveOneWire leaves

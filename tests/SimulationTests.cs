@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace ElraRex.Tests
@@ -141,6 +143,39 @@ namespace ElraRex.Tests
                     Bench.Menu(main, "Simulation", "Stop");
                 }
                 Assert.Null(board.ThreadRun);
+            }
+        }
+
+        [Fact]
+        public void PartsPlacedAndDeletedDuringARunLeaveTheRunGoing()
+        {
+            using (frmMain main = new frmMain())
+            {
+                Board board = main.BOARD;
+                Part mcu = Bench.Place(main, "ATMEGA128", 2, 2);
+                mcu.PartGrid.HexaFileName = Bench.Data("pinb_to_porta.hex");
+                TreeView tree = main.Controls.OfType<TreeView>().Single();
+                tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "LED1");
+                try
+                {
+                    Bench.Menu(main, "Simulation", "Run");
+                    Assert.True(Bench.WaitFor(() => board.RunTime > 10));
+                    for (int i = 0; i < 50; ++i)
+                    {
+                        Bench.DoubleClick(tree, 10, 10);
+                        board.Parts.Last().PartSelected = true;
+                        board.DoKeyDown(board, new KeyEventArgs(Keys.Delete));
+                    }
+                    Bench.DoubleClick(tree, 10, 10);
+                    double dTime = board.RunTime;
+                    Assert.True(Bench.WaitFor(() => board.RunTime > dTime));
+                    Assert.True(board.ThreadRun.IsAlive);
+                    Assert.Equal(new[] { "ATMEGA128", "LED1" }, board.Parts.Select(p => p.PartName));
+                }
+                finally
+                {
+                    Bench.Menu(main, "Simulation", "Stop");
+                }
             }
         }
 
