@@ -167,16 +167,19 @@ namespace ElraRex {
         }
         /// <summary>
         /// A pin counts as 1 when its voltage is above TTL_LOW_VOLTAGE, with bit i coming from pin
-        /// i of port A.
+        /// i of the port.
         /// </summary>
-        public byte GetPINA() {
+        public byte GetPIN(PORTARRAY_NUM _ePort) {
             byte ret = 0;
             for (int i = 0; i < 8; ++i) {
-                PartPin oPartPin = this.PartPins[PORTs[(int)PORTARRAY_NUM.A, i]];
+                PartPin oPartPin = this.PartPins[PORTs[(int)_ePort, i]];
                 if (oPartPin.ReadValue() > TTL_LOW_VOLTAGE)
                     ret |= Convert.ToByte((1 << i));
             }
             return ret;
+        }
+        public byte GetPINA() {
+            return GetPIN(PORTARRAY_NUM.A);
         }
         public byte GetPINB() {
             byte ret = 0;
@@ -185,13 +188,7 @@ namespace ElraRex {
             return ret;
         }
         public byte GetPINE() {
-            byte ret = 0;
-            for (int i = 0; i < 8; ++i) {
-                PartPin oPartPin = this.PartPins[PORTs[(int)PORTARRAY_NUM.E, i]];
-                if (oPartPin.ReadValue() > TTL_LOW_VOLTAGE)
-                    ret |= Convert.ToByte((1 << i));
-            }
-            return ret;
+            return GetPIN(PORTARRAY_NUM.E);
         }
         /// <summary>
         /// Data-space writes are routed by address. 0-31 go to the register file; a write to a
@@ -293,8 +290,8 @@ namespace ElraRex {
             DataMemory[(int)_REG] = Convert.ToByte(_value);
         }
         /// <summary>
-        /// Reads mirror SetDataSpace. Registers come from ByteReg, and PINA, PINB and PINE sample
-        /// the live pins rather than stored memory. PINC, PIND and PINF read as 0.
+        /// Reads mirror SetDataSpace. Registers come from ByteReg, and the PINx registers sample
+        /// the live pins rather than stored memory.
         /// </summary>
         public byte GetDataSpace(uint _REG) {
             if (_REG < REG_COUNT) { // 0~31 : Reg R00~R31
@@ -310,18 +307,15 @@ namespace ElraRex {
             } else if (_REG == 0x36) { // PINB
                 return GetPINB();
             } else if (_REG == 0x33) { // PINC
-                System.Diagnostics.Trace.Write("추가하자 PINC 에서 가져오겠다:" + _REG);
-                return 0;
+                return GetPIN(PORTARRAY_NUM.C);
             } else if (_REG == 0x30) { // PIND
-                System.Diagnostics.Trace.Write("추가하자 PIND 에서 가져오겠다:" + _REG);
-                return 0;
+                return GetPIN(PORTARRAY_NUM.D);
             } else if (_REG == 0x21) { // PINE
                 // PINE is sampled from the pins and also cached at its data-space address.
                 DataMemory[0x21] = GetPINE();
                 return DataMemory[0x21];
             } else if (_REG == 0x20) { // PINF
-                System.Diagnostics.Trace.Write("PINF 에서 가져오겠다:" + _REG);
-                return 0;
+                return GetPIN(PORTARRAY_NUM.F);
             } else if ((_REG == (byte)ATMEGA128_PORT.REG_SPH) ||
                         (_REG == (byte)ATMEGA128_PORT.REG_SPL)) {
                 return DataMemory[(int)_REG];
@@ -2061,7 +2055,7 @@ namespace ElraRex {
             return;
         }
         /// <summary>
-        /// CBI : 1001 1000 AAAA Abbb
+        /// CBI : 1001 1000 AAAA Abbb, SBIC : 1001 1001 AAAA Abbb
         /// </summary>
         /// <param name="_uiData"></param>
         public void ParseNibble94(uint _uiData) {
@@ -2070,6 +2064,7 @@ namespace ElraRex {
             // addresses are reachable, offset by 0x20 into data space.
             uint byteREG = (_uiData >> 0x03) & 0b11111;
             if (GetBitStatus(_uiData, 0x08)) {
+                SkipIf(!GetBitStatus(GetDataSpace((byte)(0x20 + byteREG)), wordRegD));
                 return;
             }
             uint wvalTemp = SetBitStatus(GetDataSpace((byte)(0x20 + byteREG)), wordRegD, false);
@@ -2078,21 +2073,35 @@ namespace ElraRex {
             NowPC += PC_STEP;
         }
         /// <summary>
-        /// SBI : 1001 1010 AAAA Abbb
+        /// SBI : 1001 1010 AAAA Abbb, SBIS : 1001 1011 AAAA Abbb
         /// </summary>
         /// <param name="_uiData"></param>
         public void ParseNibble95(uint _uiData) {
             // Here the address comes from bits 3-7 and the bit number from bits 0-2.
             uint wordRegD = (_uiData >> 0x03) & 0b11111;
             uint byteREG = _uiData % 0x8;
+            wordRegD += 0x0020;
             if (GetBitStatus(_uiData, 0x08)) {
+                SkipIf(GetBitStatus(GetDataSpace(wordRegD), byteREG));
                 return;
             }
-            wordRegD += 0x0020;
             uint byteBitStatus = SetBitStatus(GetDataSpace(wordRegD), byteREG, true);
             SetDataSpace((byte)wordRegD, (byte)byteBitStatus);
             UseCycle = 2;
             NowPC += PC_STEP;
+        }
+        /// <summary>
+        /// SBIC and SBIS skip the next instruction as SBRC and SBRS do: two words and two cycles.
+        /// </summary>
+        void SkipIf(bool _bSkip) {
+            if (_bSkip) {
+                UseCycle = 2;
+                NowPC += PC_STEP;
+                NowPC += PC_STEP;
+            } else {
+                UseCycle = 1;
+                NowPC += PC_STEP;
+            }
         }
         public void ParseNibble96(uint _uiData) {
             // Opcodes with bits 9-11 equal to 6 or 7 are both handled as MUL here.

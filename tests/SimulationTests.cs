@@ -114,6 +114,40 @@ namespace ElraRex.Tests
             }
         }
 
+        /// <summary>
+        /// pind_to_portc.hex copies PIND to PORTC over and over. sbis_pinb0_to_pa0.hex sets PA0
+        /// when SBIS finds PB0 set and clears it otherwise. SWITCH01 sits on the input pin.
+        /// </summary>
+        [Theory]
+        [InlineData("pind_to_portc.hex", "PC_PD", "PD0", "PC0")]
+        [InlineData("sbis_pinb0_to_pa0.hex", "Default", "PB0", "PA0")]
+        public void ProgramFollowsTheSwitchThroughPindAndSbis(string _strHex, string _strSkin, string _strIn, string _strOut)
+        {
+            using (frmMain main = new frmMain())
+            {
+                Board board = main.BOARD;
+                Part mcu = Bench.Place(main, "ATMEGA128", 2, 2);
+                mcu.SetSkinName(_strSkin);
+                mcu.PartGrid.HexaFileName = Bench.Data(_strHex);
+                Part sw = Bench.Place(main, "SWITCH01", 30, 21);
+                Bench.Wire(board, mcu, _strIn, sw, "I0");
+                PartPin output = Bench.Pin(mcu, _strOut);
+                try
+                {
+                    Bench.Menu(main, "Simulation", "Run");
+                    Assert.True(Bench.WaitFor(() => output.TxPartsValue.StartVoltage == 5));
+                    Bench.Press(board, 260, 190);
+                    Assert.True(Bench.WaitFor(() => output.TxPartsValue.StartVoltage == 0));
+                    Bench.Release(board, 260, 190);
+                    Assert.True(Bench.WaitFor(() => output.TxPartsValue.StartVoltage == 5));
+                }
+                finally
+                {
+                    Bench.Menu(main, "Simulation", "Stop");
+                }
+            }
+        }
+
         [Fact]
         public void PauseHoldsTheRunAndStopEndsIt()
         {
