@@ -2091,13 +2091,15 @@ namespace ElraRex {
             NowPC += PC_STEP;
         }
         /// <summary>
-        /// SBIC and SBIS skip the next instruction as SBRC and SBRS do: two words and two cycles.
+        /// SBRC, SBRS, SBIC and SBIS skip the next instruction in two cycles, or go on to it in
+        /// one. The skip always moves two words, which assumes the skipped instruction is one word
+        /// long.
         /// </summary>
         void SkipIf(bool _bSkip) {
             if (_bSkip) {
                 UseCycle = 2;
                 NowPC += PC_STEP;
-                NowPC += PC_STEP;
+                NowPC += PC_STEP; // 2번 점프해서, 1개 실행 없이 간다.
             } else {
                 UseCycle = 1;
                 NowPC += PC_STEP;
@@ -2403,30 +2405,12 @@ namespace ElraRex {
             switch (wordSubb) {
             case 0x00:
             #region SBRC
-            uint wreg = GetRegValue(wordRegAD);
-            if (!GetBitStatus(wreg, wordRegB)) {
-                UseCycle = 2;
-                // The skip always moves two words, which assumes the skipped instruction is one
-                // word long.
-                NowPC += PC_STEP;
-                NowPC += PC_STEP; // 2번 점프해서, 1개 실행 없이 간다.
-            } else {
-                UseCycle = 1;
-                NowPC += PC_STEP;
-            }
+            SkipIf(!GetBitStatus(GetRegValue(wordRegAD), wordRegB));
             #endregion
             break;
             case 0x01:
             #region SBRS
-            uint wregS = GetRegValue(wordRegAD);
-            if (GetBitStatus(wregS, wordRegB)) {
-                UseCycle = 2;
-                NowPC += PC_STEP; // 2번 점프해서, 1개 실행 없이 간다.
-                NowPC += PC_STEP;
-            } else {
-                UseCycle = 1;
-                NowPC += PC_STEP;
-            }
+            SkipIf(GetBitStatus(GetRegValue(wordRegAD), wordRegB));
             #endregion
             break;
             }
