@@ -77,8 +77,22 @@ namespace ElraRex.Tests
         }
 
         /// <summary>
-        /// An ATMEGA128 runs pinb_to_porta.hex (PORTA = PINB, over and over) with SWITCH01 on PB0
-        /// and POWER on PB1.
+        /// An ATMEGA128 at (2,2) with the skin and HEX program given, and SWITCH01 at (30,21) on
+        /// the input pin. The switch's button sits at pixel (246,174), 37 px square.
+        /// </summary>
+        static Part SwitchBoard(frmMain _main, string _strHex, string _strSkin, string _strIn)
+        {
+            Part mcu = Bench.Place(_main, "ATMEGA128", 2, 2);
+            mcu.SetSkinName(_strSkin);
+            mcu.PartGrid.HexaFileName = Bench.Data(_strHex);
+            Part sw = Bench.Place(_main, "SWITCH01", 30, 21);
+            Bench.Wire(_main.BOARD, mcu, _strIn, sw, "I0");
+            return mcu;
+        }
+
+        /// <summary>
+        /// pinb_to_porta.hex copies PINB to PORTA over and over, with the switch on PB0 and POWER
+        /// on PB1.
         /// </summary>
         [Fact]
         public void ProgramReadsPortBPinsWhileTheSwitchIsHeld()
@@ -86,11 +100,8 @@ namespace ElraRex.Tests
             using (frmMain main = new frmMain())
             {
                 Board board = main.BOARD;
-                Part mcu = Bench.Place(main, "ATMEGA128", 2, 2);
-                mcu.PartGrid.HexaFileName = Bench.Data("pinb_to_porta.hex");
-                Part sw = Bench.Place(main, "SWITCH01", 30, 21);
+                Part mcu = SwitchBoard(main, "pinb_to_porta.hex", "Default", "PB0");
                 Part power = Bench.Place(main, "POWER", 30, 25);
-                Bench.Wire(board, mcu, "PB0", sw, "I0");
                 Bench.Wire(board, mcu, "PB1", power, "0");
                 PartPin pa0 = Bench.Pin(mcu, "PA0"), pa1 = Bench.Pin(mcu, "PA1"), pa2 = Bench.Pin(mcu, "PA2");
                 try
@@ -100,7 +111,6 @@ namespace ElraRex.Tests
                     Assert.Equal(0, pa2.TxPartsValue.StartVoltage);
                     Assert.True(mcu.PartGrid.IsHexaFileGood);
 
-                    // The button sits at pixel (246,174), 37 px square.
                     Bench.Press(board, 260, 190);
                     Assert.True(Bench.WaitFor(() => pa0.TxPartsValue.StartVoltage == 0));
                     Assert.Equal(5, pa1.TxPartsValue.StartVoltage);
@@ -116,7 +126,7 @@ namespace ElraRex.Tests
 
         /// <summary>
         /// pind_to_portc.hex copies PIND to PORTC over and over. sbis_pinb0_to_pa0.hex sets PA0
-        /// when SBIS finds PB0 set and clears it otherwise. SWITCH01 sits on the input pin.
+        /// when SBIS finds PB0 set and clears it otherwise.
         /// </summary>
         [Theory]
         [InlineData("pind_to_portc.hex", "PC_PD", "PD0", "PC0")]
@@ -125,20 +135,14 @@ namespace ElraRex.Tests
         {
             using (frmMain main = new frmMain())
             {
-                Board board = main.BOARD;
-                Part mcu = Bench.Place(main, "ATMEGA128", 2, 2);
-                mcu.SetSkinName(_strSkin);
-                mcu.PartGrid.HexaFileName = Bench.Data(_strHex);
-                Part sw = Bench.Place(main, "SWITCH01", 30, 21);
-                Bench.Wire(board, mcu, _strIn, sw, "I0");
-                PartPin output = Bench.Pin(mcu, _strOut);
+                PartPin output = Bench.Pin(SwitchBoard(main, _strHex, _strSkin, _strIn), _strOut);
                 try
                 {
                     Bench.Menu(main, "Simulation", "Run");
                     Assert.True(Bench.WaitFor(() => output.TxPartsValue.StartVoltage == 5));
-                    Bench.Press(board, 260, 190);
+                    Bench.Press(main.BOARD, 260, 190);
                     Assert.True(Bench.WaitFor(() => output.TxPartsValue.StartVoltage == 0));
-                    Bench.Release(board, 260, 190);
+                    Bench.Release(main.BOARD, 260, 190);
                     Assert.True(Bench.WaitFor(() => output.TxPartsValue.StartVoltage == 5));
                 }
                 finally
