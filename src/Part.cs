@@ -474,6 +474,11 @@ namespace ElraRex
                 UInt32 _uiLineLength = Convert.ToByte(item.Substring(1, 2), 16);
                 UInt32 _uiAdress = Convert.ToUInt32(item.Substring(3, 4), 16) / 2;
                 UInt32 _uiRecordType = Convert.ToByte(item.Substring(7, 2), 16);
+                // Only data records (type 00) hold program words; address and end records do not.
+                if (_uiRecordType != 0)
+                {
+                    continue;
+                }
                 for (int iPos = 0; iPos < _uiLineLength / 2; iPos++)
                 {
                     // Each word is stored low byte first. The data bytes "0C 94" become 0x940C.

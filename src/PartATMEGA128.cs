@@ -1712,6 +1712,7 @@ namespace ElraRex {
             // For x = 0x80, the result is 0x80, which sets V.
             uint wordResult = 0x100 - wordTemp;
             wordResult &= 0xFF;
+            SetRegValue(byteREG3, wordResult);
             FlagH = GetBitStatus(wordResult, 0x03) |
                     GetBitStatus(wordTemp, 0x03);
             FlagN = GetBitStatus(wordResult, 0x07);
@@ -1808,7 +1809,8 @@ namespace ElraRex {
             case 0x07:
             #region ROR
             wRegTmp = GetRegValue(byteREG3);
-            wValDec = (wRegTmp >> 0x01) & 0x7F;
+            // The old carry goes into bit 7.
+            wValDec = ((wRegTmp >> 0x01) & 0x7F) | (FlagC ? 0x80u : 0x00u);
             SetRegValue(byteREG3, wValDec);
             FlagN = GetBitStatus(wValDec, 0x07);
             FlagZ = !GetBitStatus(wValDec, 0x07) &

@@ -225,6 +225,31 @@ namespace ElraRex.Tests
             }
         }
 
+        /// <summary>
+        /// neg_ror.hex sets ports A and C as outputs, then writes NEG 1 to PORTA and 0x02 rotated
+        /// right through a set carry to PORTC. A start address record follows its code.
+        /// </summary>
+        [Fact]
+        public void ProgramWritesNegAndRorResultsToThePorts()
+        {
+            using (frmMain main = new frmMain())
+            {
+                Part mcu = Bench.Place(main, "ATMEGA128", 2, 2);
+                mcu.PartGrid.HexaFileName = Bench.Data("neg_ror.hex");
+                try
+                {
+                    Bench.Menu(main, "Simulation", "Run");
+                    Assert.True(Bench.WaitFor(() => main.BOARD.RunTime > 10));
+                    Func<string, double> volt = _strPin => Bench.Pin(mcu, _strPin).TxPartsValue.StartVoltage;
+                    Assert.Equal(new double[] { 5, 5, 5, 0 }, new[] { "PA1", "PA7", "PC7", "PC1" }.Select(volt));
+                }
+                finally
+                {
+                    Bench.Menu(main, "Simulation", "Stop");
+                }
+            }
+        }
+
         [Fact]
         public void SkinNamesPickTheMcuPinLayout()
         {
