@@ -137,12 +137,14 @@ namespace ElraRex {
                 return;
             }
             try {
-                System.IO.StreamReader oSr = new System.IO.StreamReader(PartGrid.HexaFileName);
-                string codeBuffer = oSr.ReadToEnd();
-                ParseHexaData(codeBuffer);
+                // The using closes the file also when parsing throws.
+                using (System.IO.StreamReader oSr = new System.IO.StreamReader(PartGrid.HexaFileName)) {
+                    string codeBuffer = oSr.ReadToEnd();
+                    ParseHexaData(codeBuffer);
 
-                oSr.Close();
-                oSr.Dispose();
+                    oSr.Close();
+                    oSr.Dispose();
+                }
                 PartGrid.IsHexaFileGood = true;
             }
             catch {
@@ -670,7 +672,8 @@ namespace ElraRex {
             oMicom.InitRun();
 
             // Pre-fills the PC history so EnQueueAddress can add and remove one entry and keep a
-            // fixed window of 100.
+            // fixed window of 100; a run before this one leaves its entries, so they go first.
+            m_pcQueue.Clear();
             for (int i = 0; i < 100; i++) {
                 m_pcQueue.Enqueue(0);
             }
@@ -1454,7 +1457,7 @@ namespace ElraRex {
                     NowPC += PC_STEP;
                 } else if (3 == wordJA) {
                     uint wordAddr = RegisterY + wordJB;
-                    DataMemory[(int)wordAddr] = GetRegValue(wordD);
+                    SetDataSpace(wordAddr, GetRegValue(wordD));
                     UseCycle = 2;
                     NowPC += PC_STEP;
                 } else {
@@ -1505,7 +1508,7 @@ namespace ElraRex {
             // LDS is two words; the second word is the absolute data-space address, which is why
             // NowPC moves by two.
             wRegZ = oMicom.ProgramMemory[NowPC + PC_STEP];
-            SetRegValue(wordConst, DataMemory[(int)wRegZ]);
+            SetRegValue(wordConst, GetDataSpace(wRegZ));
             UseCycle = 2;
             NowPC += PC_STEP;
             NowPC += PC_STEP;
