@@ -863,19 +863,21 @@ namespace ElraRex
                 Checklg[0].Add(_l);
                 return;
             }
-            // When two groups are touched, the second group's wires move into the first and the
-            // second group is left empty but stays in oWireGroups. When more than two groups are
-            // touched, nothing is added and the wire belongs to no group.
-            if (2 == Checklg.Count)
+            // When two or more groups are touched, the other groups' wires move into the first
+            // and those groups are left empty but stay in oWireGroups.
+            if (2 <= Checklg.Count)
             {
 
                 Trace.Write("2개에 겹친다. 메인이 될 그룹을 정하자");
                 Checklg[0].Add(_l);
-                foreach (Line l in Checklg[1].oItems)
+                for (int i = 1; i < Checklg.Count; i++)
                 {
-                    Checklg[0].Add(l);
+                    foreach (Line l in Checklg[i].oItems)
+                    {
+                        Checklg[0].Add(l);
+                    }
+                    Checklg[i].oItems.Clear();
                 }
-                Checklg[1].oItems.Clear();
                 return;
             }
         }

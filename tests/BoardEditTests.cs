@@ -119,5 +119,23 @@ namespace ElraRex.Tests
                 Assert.Contains(Bench.Pin(register, "2"), Bench.Pin(power, "0").ConnectingPin);
             }
         }
+
+        [Fact]
+        public void AWireDroppedAcrossThreeNetsJoinsThemInOne()
+        {
+            using (frmMain main = new frmMain())
+            {
+                Board board = main.BOARD;
+                Line[] nets = { Bench.Wire(board, new Point(10, 5), new Point(10, 8)),
+                                Bench.Wire(board, new Point(14, 5), new Point(14, 8)),
+                                Bench.Wire(board, new Point(18, 5), new Point(18, 8)) };
+                Line across = Bench.Wire(board, new Point(8, 6), new Point(20, 6));
+                across.LShape.LineSelected = true;
+                Bench.Release(board, 0, 0);
+
+                LineGroup net = Assert.Single(board.oWireGroups, g => g.oItems.Count > 0);
+                Assert.Equal(nets.Concat(new[] { across }).OrderBy(l => l.Name), net.oItems.OrderBy(l => l.Name));
+            }
+        }
     }
 }
