@@ -1173,8 +1173,8 @@ namespace ElraRex
         }
         /// <summary>
         /// The part count and coordinates go through Convert.ToInt16, so they must fit in
-        /// -32768..32767. Any bad value throws, and the catch only traces it, so parts read before
-        /// the error stay on the board.
+        /// -32768..32767. A part with a bad value or an unknown name is traced and skipped, and the
+        /// parts after it are still read; a bad count reads no parts.
         /// </summary>
         public void LoadPart()
         {
@@ -1184,50 +1184,59 @@ namespace ElraRex
                 Parts.Clear();
                 for (int i = 0; i < iPartCount; i++)
                 {
-                    string _stw = "PART" + i.ToString("D3");
-                    string partName = GetProfileString(_stw, "PartName", "NOPART", 255, WATSIMFileName);
-                    Part p = PartLib.FindPart(partName);
-                    p.oMain = oMain;
-                    p.PartName = GetProfileString(_stw, "PartName", "NOPART", 255, WATSIMFileName);
-                    p.SetSkinName(GetProfileString(_stw, "SkinName", "0", 255, WATSIMFileName));
-                    p.UnitName = GetProfileString(_stw, "UnitName", "NOUNIT", 255, WATSIMFileName);
-                    p.PartGrid.HexaFileName = GetProfileString(_stw, "HexaFileName", "", 255, WATSIMFileName);
-
-                    string strAbsPath = GetProfileString(_stw, "HexaFileName", "", 255, WATSIMFileName);
-                    if (!string.IsNullOrEmpty(strAbsPath))
+                    try
                     {
-                        // A hex path with no folder part is taken as relative to the layout file's
-                        // folder; this pairs with the relative form written by SavePart.
-                        if (string.IsNullOrEmpty(Path.GetDirectoryName(strAbsPath)))
+                        string _stw = "PART" + i.ToString("D3");
+                        string partName = GetProfileString(_stw, "PartName", "NOPART", 255, WATSIMFileName);
+                        Part p = PartLib.FindPart(partName);
+                        p.oMain = oMain;
+                        p.PartName = GetProfileString(_stw, "PartName", "NOPART", 255, WATSIMFileName);
+                        p.SetSkinName(GetProfileString(_stw, "SkinName", "0", 255, WATSIMFileName));
+                        p.UnitName = GetProfileString(_stw, "UnitName", "NOUNIT", 255, WATSIMFileName);
+                        p.PartGrid.HexaFileName = GetProfileString(_stw, "HexaFileName", "", 255, WATSIMFileName);
+
+                        string strAbsPath = GetProfileString(_stw, "HexaFileName", "", 255, WATSIMFileName);
+                        if (!string.IsNullOrEmpty(strAbsPath))
                         {
-                            p.PartGrid.HexaFileName = Path.GetDirectoryName(WATSIMFileName) + "\\" + strAbsPath;
+                            // A hex path with no folder part is taken as relative to the layout file's
+                            // folder; this pairs with the relative form written by SavePart.
+                            if (string.IsNullOrEmpty(Path.GetDirectoryName(strAbsPath)))
+                            {
+                                p.PartGrid.HexaFileName = Path.GetDirectoryName(WATSIMFileName) + "\\" + strAbsPath;
+                            }
+                            else
+                            {
+                                p.PartGrid.HexaFileName = strAbsPath;
+                            }
                         }
-                        else
-                        {
-                            p.PartGrid.HexaFileName = strAbsPath;
-                        }
+
+                        p.PartLocation = new Point(
+                            Convert.ToInt16(GetProfileString(_stw, "PartLocation.X", "0", 255, WATSIMFileName)),
+                            Convert.ToInt16(GetProfileString(_stw, "PartLocation.Y", "0", 255, WATSIMFileName)));
+                        p.PartGrid.Voltage = Convert.ToDouble(GetProfileString(_stw, "Voltage", "0", 255, WATSIMFileName));
+
+                        AddPart(p);
                     }
-
-                    p.PartLocation = new Point(
-                        Convert.ToInt16(GetProfileString(_stw, "PartLocation.X", "0", 255, WATSIMFileName)),
-                        Convert.ToInt16(GetProfileString(_stw, "PartLocation.Y", "0", 255, WATSIMFileName)));
-                    p.PartGrid.Voltage = Convert.ToDouble(GetProfileString(_stw, "Voltage", "0", 255, WATSIMFileName));
-
-                    AddPart(p);
+                    catch (Exception ex)
+                    {
+                        // A bad value or an unknown part name skips that part alone.
+                        Trace.Write("데이터를 읽어 오는데 이상한 데이터가 있습니다." + ex.Message);
+                    }
                 }
-                // The selection rectangle is attached again here because Clear removed every shape
-                // from the container.
-                AddSelectRectangle();
             }
             catch (Exception ex)
             {
                 Trace.Write("데이터를 읽어 오는데 이상한 데이터가 있습니다." + ex.Message);
             }
+            // The selection rectangle is attached again here because Clear removed every shape
+            // from the container.
+            AddSelectRectangle();
 
         }
         /// <summary>
-        /// Each wire is named after its group. Groups with no wires are not added. Any parse error
-        /// silently ends the load, keeping the groups added before it.
+        /// Each wire is named after its group. Groups with no wires are not added. A wire that does
+        /// not parse is traced and skipped; a bad count ends the load, keeping the groups added
+        /// before it.
         /// </summary>
         public void LoadWire()
         {
@@ -1244,32 +1253,40 @@ namespace ElraRex
                     int iWireCount = Convert.ToInt16(GetProfileString(_stw, "WIRECOUNT", "0", 255, WATSIMFileName));
                     for (int w = 0; w < iWireCount; w++)
                     {
-                        Line l = new Line();
-                        string _strl = "WIRE" + w.ToString("D3");
-                        string pts = GetProfileString(_stw, _strl, "0", 255, WATSIMFileName);
-
-                        l.Name = lg.Name;//wire의 그룹이름이 wire의 이름이다.
-                        int j = 0;
-                        // Only the first two '|'-separated fields are used. A missing field leaves
-                        // that end at its default, and a field without a comma throws.
-                        foreach (string pt in pts.Split('|'))
+                        try
                         {
-                            if (j == 0)
-                            {
-                                l.LShape.EdgePt1 = new Point(
-                                    Convert.ToInt16(pt.Split(',')[0])
-                                    , Convert.ToInt16(pt.Split(',')[1]));
-                            }
-                            else if (1 == j)
-                            {
-                                l.LShape.EdgePt2 = new Point(
-                                    Convert.ToInt16(pt.Split(',')[0])
-                                    , Convert.ToInt16(pt.Split(',')[1]));
-                            }
-                            j++;
-                        }
-                        lg.Add(l);
+                            Line l = new Line();
+                            string _strl = "WIRE" + w.ToString("D3");
+                            string pts = GetProfileString(_stw, _strl, "0", 255, WATSIMFileName);
 
+                            l.Name = lg.Name;//wire의 그룹이름이 wire의 이름이다.
+                            int j = 0;
+                            // Only the first two '|'-separated fields are used. A missing field leaves
+                            // that end at its default, and a field without a comma throws.
+                            foreach (string pt in pts.Split('|'))
+                            {
+                                if (j == 0)
+                                {
+                                    l.LShape.EdgePt1 = new Point(
+                                        Convert.ToInt16(pt.Split(',')[0])
+                                        , Convert.ToInt16(pt.Split(',')[1]));
+                                }
+                                else if (1 == j)
+                                {
+                                    l.LShape.EdgePt2 = new Point(
+                                        Convert.ToInt16(pt.Split(',')[0])
+                                        , Convert.ToInt16(pt.Split(',')[1]));
+                                }
+                                j++;
+                            }
+                            lg.Add(l);
+
+                        }
+                        catch (Exception ex)
+                        {
+                            // A malformed wire is skipped alone; later wires and groups still load.
+                            Trace.Write("데이터를 읽어 오는데 이상한 데이터가 있습니다." + ex.Message);
+                        }
                     }
                     if (lg.oItems.Count > 0)
                     {
@@ -1352,7 +1369,8 @@ namespace ElraRex
         /// <summary>
         /// Makes unit names unique. An empty name becomes "U1". On a clash, the first character is
         /// kept and the digits in the whole name are read as a number and raised by one, e.g. "U1"
-        /// becomes "U2", and the check repeats. A name with no digits makes Convert.ToInt32 throw.
+        /// becomes "U2", and the check repeats. A name with no digits reads as 0, so "LED" becomes
+        /// "L1".
         /// </summary>
         private string VerifyUnitName(string _strData)
         {
@@ -1374,7 +1392,7 @@ namespace ElraRex
                 return _strData;
             }
             string newUN = _strData.Substring(0, 1) +
-                (Convert.ToInt32(System.Text.RegularExpressions.Regex.Replace(_strData, @"\D", ""))
+                (Convert.ToInt32("0" + System.Text.RegularExpressions.Regex.Replace(_strData, @"\D", ""))
                 + 1).ToString();
             return VerifyUnitName(newUN);
         }
