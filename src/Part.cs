@@ -358,7 +358,8 @@ namespace ElraRex
                     }
                 }
             }
-            else if (HitTestLineGrid(_l.LShape.EdgePt2))
+            // End 1 on the outline but on no pin still leaves end 2 to check.
+            if (HitTestLineGrid(_l.LShape.EdgePt2))
             {
                 foreach (PartPin partpin in this.PartPins)
                 {
@@ -406,7 +407,8 @@ namespace ElraRex
                     }
                 }
             }
-            else if (HitTestLineGrid(_l.LShape.EdgePt2))
+            // End 1 on the outline but on no pin still leaves end 2 to check.
+            if (HitTestLineGrid(_l.LShape.EdgePt2))
             {
                 foreach (PartPin partpin in this.PartPins)
                 {

@@ -120,6 +120,26 @@ namespace ElraRex.Tests
             }
         }
 
+        /// <summary>
+        /// The REGISTER's right edge meets the POWER's left edge, pin on pin at (30,21); the wire
+        /// starts on both outlines at (30,20), where neither has a pin.
+        /// </summary>
+        [Fact]
+        public void AWireEndOnAPinJoinsItWhenTheOtherEndIsOnTheOutline()
+        {
+            using (frmMain main = new frmMain())
+            {
+                Board board = main.BOARD;
+                Part register = Bench.Place(main, "REGISTER", 24, 20);
+                Part power = Bench.Place(main, "POWER", 30, 20);
+                Bench.Wire(board, new Point(30, 20), Bench.PinAt(power, "0"));
+
+                board.ReConnectAllParts();
+                board.WireReconnect();
+                Assert.Equal(new[] { Bench.Pin(power, "0") }, Bench.Pin(register, "2").ConnectingPin);
+            }
+        }
+
         [Fact]
         public void AWireDroppedAcrossThreeNetsJoinsThemInOne()
         {
