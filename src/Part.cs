@@ -514,6 +514,8 @@ namespace ElraRex
             foreach (PartPin _partpin in PartPins)
             {
                 Pen pen = Pens.Blue;
+                // Only a bottom-edge pin's name is rotated; the pins after it start level again.
+                _RotateAngle = 0f;
                 if ((_partpin.PinLocation.X == -1 && _partpin.PinLocation.Y == -1))
                 {
                     continue;
@@ -561,13 +563,13 @@ namespace ElraRex
                             // drawing is back in unrotated coordinates.
                             e.Graphics.TranslateTransform(ptText.X, ptText.Y);
                             e.Graphics.RotateTransform(-_RotateAngle);
-                            e.Graphics.DrawString(_partpin.Name, _font, new SolidBrush(Color.Black), 0f, 0f, _stringFormat);
+                            e.Graphics.DrawString(_partpin.Name, _font, Brushes.Black, 0f, 0f, _stringFormat);
                             e.Graphics.RotateTransform(_RotateAngle);
                             e.Graphics.TranslateTransform(-ptText.X, -ptText.Y);
                         }
                         else
                         {
-                            _with1.DrawString(_partpin.Name, _font, new SolidBrush(Color.Black), ptText, _stringFormat);
+                            _with1.DrawString(_partpin.Name, _font, Brushes.Black, ptText, _stringFormat);
                         }
                     }
                     finally
@@ -613,6 +615,7 @@ namespace ElraRex
                 e.Graphics.DrawString("HEXA ERROR", _font, Brushes.Black, _pt3);
             }
             _font.Dispose();
+            _stringFormat.Dispose();
             e.Dispose();
         }
 
