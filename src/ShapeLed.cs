@@ -78,7 +78,7 @@ namespace ElraRex
         /// <param name="iPercent"></param>
         public void LedON(int iPercent)
         {
-            SetColor(Color.FromArgb(0, iPercent * 255 / 100, 0));
+            SetColor(Color.FromArgb(iPercent * 255 / 100, 0, 0));
         }
         delegate void DelegateSetColor(Color _c);
         /// <summary>
