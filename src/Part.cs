@@ -228,7 +228,8 @@ namespace ElraRex
             this.PartName = _p.PartName;
             this.UnitName = _p.UnitName;
             this.GridSize = _p.GridSize;
-            PartGrid = _p.PartGrid;
+            // The copy gets properties of its own, so moving or renaming it leaves _p as it is.
+            PartGrid = _p.PartGrid.Copy();
             this.KeyPress += Part_KeyPress;
         }
 

@@ -124,6 +124,31 @@ namespace ElraRex
             set { oPartsValue.StartVoltage = value; m_bPartsValueChanged = true;  }
         }
 
+        /// <summary>
+        /// A copy for another part: the same settings, with a display string, value object and
+        /// pins of its own, each pin with this one's name, number, place and length.
+        /// </summary>
+        public PartProperty Copy()
+        {
+            PartProperty ret = (PartProperty)MemberwiseClone();
+            ret.DisUnitName = new SELRALINDisplayString();
+            ret.DisUnitName.Location = DisUnitName.Location;
+            ret.DisUnitName.Visible = DisUnitName.Visible;
+            ret.UnitName = UnitName;
+            ret.oPartsValue = new PartsValue();
+            ret.oPartsValue.Copy(oPartsValue);
+            ret.PartPins = new List<PartPin>();
+            foreach (PartPin pin in PartPins)
+            {
+                PartPin copy = new PartPin(pin.UnitName);
+                copy.Name = pin.Name;
+                copy.PinNum = pin.PinNum;
+                copy.PinLocation = pin.PinLocation;
+                copy.Length = pin.Length;
+                ret.PartPins.Add(copy);
+            }
+            return ret;
+        }
     }
 
     class ATMEGA128Property : PartProperty
