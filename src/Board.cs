@@ -728,7 +728,9 @@ namespace ElraRex
             {
                 foreach (PartPin pp in p.PartPins)
                 {
-                    pp.ConnectingPin.Clear();
+                    // A new list takes the pins, so a run thread reading the old one is not
+                    // changed under it.
+                    List<PartPin> connectingPin = new List<PartPin>();
 
                     foreach (Line l in pp.oLineGroup.oItems)
                     {
@@ -736,9 +738,10 @@ namespace ElraRex
                         {
                             // A pin does not list itself among the pins it connects to.
                             if (pp == pRxPin) continue;
-                            pp.ConnectingPin.Add(pRxPin);
+                            connectingPin.Add(pRxPin);
                         }
                     }
+                    pp.ConnectingPin = connectingPin;
                 }
             }
         }

@@ -184,6 +184,34 @@ namespace ElraRex.Tests
             }
         }
 
+        /// <summary>
+        /// Each Run reconnects the wires while the run thread sends through them.
+        /// </summary>
+        [Fact]
+        public void RunClickedDuringARunLeavesTheRunGoing()
+        {
+            using (frmMain main = new frmMain())
+            {
+                Board board = main.BOARD;
+                SwitchBoard(main, "pinb_to_porta.hex", "Default", "PB0");
+                try
+                {
+                    for (int i = 0; i < 300; ++i)
+                    {
+                        Bench.Menu(main, "Simulation", "Run");
+                        Bench.WaitFor(() => false, 5);
+                    }
+                    double dTime = board.RunTime;
+                    Assert.True(Bench.WaitFor(() => board.RunTime > dTime));
+                    Assert.True(board.ThreadRun.IsAlive);
+                }
+                finally
+                {
+                    Bench.Menu(main, "Simulation", "Stop");
+                }
+            }
+        }
+
         [Fact]
         public void PartsPlacedAndDeletedDuringARunLeaveTheRunGoing()
         {
