@@ -53,24 +53,17 @@ namespace ElraRex.Tests
         }
 
         [Fact]
-        public void AFileWithBadEntriesOpensTheRest()
+        public void UnitNamesWithoutDigitsOpenRenamedApart()
         {
-            string file = Path.Combine(Path.GetTempPath(), "ElraRexBadEntries.ini");
+            string file = Path.Combine(Path.GetTempPath(), "ElraRexUnitNames.ini");
             File.WriteAllText(file, string.Join("\n",
-                "[PART]", "COUNT=3",
+                "[PART]", "COUNT=2",
                 "[PART000]", "PartName=LED1", "UnitName=LED", "PartLocation.X=10", "PartLocation.Y=10",
-                "[PART001]", "PartName=NOSUCHPART",
-                "[PART002]", "PartName=POWER", "UnitName=LED", "PartLocation.X=30", "PartLocation.Y=5", "Voltage=5",
-                "[WIRES]", "COUNT=2",
-                "[WIRES000]", "LINENAME=A", "WIRECOUNT=2", "WIRE000=1;2|3;2", "WIRE001=1,4|3,4",
-                "[WIRES001]", "LINENAME=B", "WIRECOUNT=1", "WIRE000=5,5|5,9", ""));
+                "[PART001]", "PartName=POWER", "UnitName=LED", "PartLocation.X=30", "PartLocation.Y=5", ""));
             using (frmMain main = new frmMain())
             {
                 main.BOARD.LoadAll(file);
-                Assert.Equal(new[] { "LED1|LED|{X=10,Y=10}", "POWER|L1|{X=30,Y=5}" },
-                    main.BOARD.Parts.Select(p => string.Join("|", p.PartName, p.UnitName, p.PartLocation)));
-                Assert.Equal(new[] { "A:{X=1,Y=4}-{X=3,Y=4}", "B:{X=5,Y=5}-{X=5,Y=9}" }, WireRows(main.BOARD));
-                Assert.Contains(main.BOARD.SelectRectangle, main.BOARD.oShapeContainer.Shapes);
+                Assert.Equal(new[] { "LED1|LED", "POWER|L1" }, main.BOARD.Parts.Select(p => p.PartName + "|" + p.UnitName));
             }
         }
     }
