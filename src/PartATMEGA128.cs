@@ -1516,7 +1516,7 @@ namespace ElraRex {
             break;
             case 0x01:
             #region LD Z+
-            SetRegValue(wordConst, DataMemory[(int)RegisterZ]);
+            SetRegValue(wordConst, GetDataSpace(RegisterZ));
             RegisterZ += 0x01;
             UseCycle = 2;
             NowPC += PC_STEP;
@@ -1574,7 +1574,7 @@ namespace ElraRex {
             case 0x9:
             #region LD(D),9009
             uint wIndY = RegisterY;
-            SetRegValue(wordConst, DataMemory[(int)wIndY]);
+            SetRegValue(wordConst, GetDataSpace(wIndY));
             RegisterY += 0x01;
             UseCycle = 2;
             NowPC += PC_STEP;
