@@ -45,28 +45,28 @@ namespace ElraRex {
             PORT_SERVED = 0x21
         }
         public enum SREG_S : byte {
-            I = ((byte)0b1000_0000),
-            T = ((byte)0b0100_0000),
-            H = ((byte)0b0010_0000),
-            S = ((byte)0b0001_0000),
-            V = ((byte)0b0000_1000),
-            N = ((byte)0b0000_0100),
-            Z = ((byte)0b0000_0010),
-            C = ((byte)0b0000_0001)
+            I = 0b1000_0000,
+            T = 0b0100_0000,
+            H = 0b0010_0000,
+            S = 0b0001_0000,
+            V = 0b0000_1000,
+            N = 0b0000_0100,
+            Z = 0b0000_0010,
+            C = 0b0000_0001
         }
         /// <summary>
         /// Each value is the inverse of the SREG_S bit with the same name, used with &amp;= to
         /// clear that flag.
         /// </summary>
         public enum SREG_C : byte {
-            I = ((byte)0b0111_1111),
-            T = ((byte)0b1011_1111),
-            H = ((byte)0b1101_1111),
-            S = ((byte)0b1110_1111),
-            V = ((byte)0b1111_0111),
-            N = ((byte)0b1111_1011),
-            Z = ((byte)0b1111_1101),
-            C = ((byte)0b1111_1110)
+            I = 0b0111_1111,
+            T = 0b1011_1111,
+            H = 0b1101_1111,
+            S = 0b1110_1111,
+            V = 0b1111_0111,
+            N = 0b1111_1011,
+            Z = 0b1111_1101,
+            C = 0b1111_1110
         }
         public enum PORTARRAY_NUM : int {
             A = 0,
@@ -141,9 +141,6 @@ namespace ElraRex {
                 using (System.IO.StreamReader oSr = new System.IO.StreamReader(PartGrid.HexaFileName)) {
                     string codeBuffer = oSr.ReadToEnd();
                     ParseHexaData(codeBuffer);
-
-                    oSr.Close();
-                    oSr.Dispose();
                 }
                 PartGrid.IsHexaFileGood = true;
             }
@@ -212,8 +209,8 @@ namespace ElraRex {
             // Pins whose DDR bit is 1 get TTL high or low from the matching value bit. Pins
             // configured as input are forced to 0 V. DDR must be written before PORT for an output
             // to appear.
-            if (0x3B == _REG) { // PORTA
-                byte byteDDRA = GetDataSpace(0x3A); // DDRA
+            if ((uint)ATMEGA128_PORT.PORTA == _REG) {
+                byte byteDDRA = GetDataSpace((uint)ATMEGA128_PORT.DDRA);
                 for (int i = 0; i < 8; i++) {
                     PartPin oPartPin = this.PartPins[this.PORTs[(int)PORTARRAY_NUM.A, i]];
                     double dVoltage = 0;
@@ -227,8 +224,8 @@ namespace ElraRex {
                         oPartPin.SetValue(dVoltage);
                     }
                 }
-            } else if (0x38 == _REG) { // PORTB
-                byte byteDDRB = GetDataSpace(0x37); // DDRB
+            } else if ((uint)ATMEGA128_PORT.PORTB == _REG) {
+                byte byteDDRB = GetDataSpace((uint)ATMEGA128_PORT.DDRB);
                 for (int i = 0; i < 8; i++) {
                     PartPin oPartPin = this.PartPins[this.PORTs[(int)PORTARRAY_NUM.B, i]];
                     double dVoltage = 0;
@@ -242,8 +239,8 @@ namespace ElraRex {
                         oPartPin.SetValue(dVoltage);
                     }
                 }
-            } else if (0x35 == _REG) { // PORTC
-                byte byteDDRC = GetDataSpace(0x34); // DDRC
+            } else if ((uint)ATMEGA128_PORT.PORTC == _REG) {
+                byte byteDDRC = GetDataSpace((uint)ATMEGA128_PORT.DDRC);
                 for (int i = 0; i < 8; i++) {
                     PartPin oPartPin = this.PartPins[this.PORTs[(int)PORTARRAY_NUM.C, i]];
                     double dVoltage = 0;
@@ -257,8 +254,8 @@ namespace ElraRex {
                         oPartPin.SetValue(dVoltage);
                     }
                 }
-            } else if (0x32 == _REG) { // PORTD
-                byte byteDDRD = GetDataSpace(0x31); // DDRD
+            } else if ((uint)ATMEGA128_PORT.PORTD == _REG) {
+                byte byteDDRD = GetDataSpace((uint)ATMEGA128_PORT.DDRD);
                 for (int i = 0; i < 8; i++) {
                     PartPin oPartPin = this.PartPins[this.PORTs[(int)PORTARRAY_NUM.D, i]];
                     double dVoltage = 0;
@@ -272,8 +269,8 @@ namespace ElraRex {
                         oPartPin.SetValue(dVoltage);
                     }
                 }
-            } else if (0x23 == _REG) { // PORTE
-                byte byteDDRE = GetDataSpace(0x22); // DDRE
+            } else if ((uint)ATMEGA128_PORT.PORTE == _REG) {
+                byte byteDDRE = GetDataSpace((uint)ATMEGA128_PORT.DDRE);
                 for (int i = 0; i < 8; i++) {
                     PartPin oPartPin = this.PartPins[this.PORTs[(int)PORTARRAY_NUM.E, i]];
                     double dVoltage = 0;
@@ -304,19 +301,19 @@ namespace ElraRex {
                 return DataMemory[(int)_REG];
             }
             
-            if (_REG == 0x39) { // PINA
+            if (_REG == (uint)ATMEGA128_PORT.PINA) {
                 return GetPINA();
-            } else if (_REG == 0x36) { // PINB
+            } else if (_REG == (uint)ATMEGA128_PORT.PINB) {
                 return GetPINB();
-            } else if (_REG == 0x33) { // PINC
+            } else if (_REG == (uint)ATMEGA128_PORT.PINC) {
                 return GetPIN(PORTARRAY_NUM.C);
-            } else if (_REG == 0x30) { // PIND
+            } else if (_REG == (uint)ATMEGA128_PORT.PIND) {
                 return GetPIN(PORTARRAY_NUM.D);
-            } else if (_REG == 0x21) { // PINE
+            } else if (_REG == (uint)ATMEGA128_PORT.PINE) {
                 // PINE is sampled from the pins and also cached at its data-space address.
-                DataMemory[0x21] = GetPINE();
-                return DataMemory[0x21];
-            } else if (_REG == 0x20) { // PINF
+                DataMemory[(int)ATMEGA128_PORT.PINE] = GetPINE();
+                return DataMemory[(int)ATMEGA128_PORT.PINE];
+            } else if (_REG == (uint)ATMEGA128_PORT.PINF) {
                 return GetPIN(PORTARRAY_NUM.F);
             } else if ((_REG == (byte)ATMEGA128_PORT.REG_SPH) ||
                         (_REG == (byte)ATMEGA128_PORT.REG_SPL)) {
@@ -847,37 +844,35 @@ namespace ElraRex {
                 // formulas only test bits 0-7, so they still see the 8-bit result. For example,
                 // 0x05 - 0x07 has a low byte of 0xFE.
                 uint calcValue = resValue - vrgValue - (Convert.ToUInt32(FlagC) * 1);
-                byte Tras = Flag;
+                byte oRegSREG = Flag;
                 bool flagH = false;
-                bool flagS = false;
+                bool flagN = false;
                 flagH = ((!GetBitStatus(resValue, 0x03)) & GetBitStatus(vrgValue, 0x03)) |
                         (GetBitStatus(vrgValue, 0x03) &
                          GetBitStatus(calcValue, 0x03)) |
                         (GetBitStatus(calcValue, 0x03) & !GetBitStatus(resValue, 0x03));
                 if (flagH)
-                    Tras |= (byte)SREG_S.H;
+                    oRegSREG |= (byte)SREG_S.H;
                 else
-                    Tras &= (byte)SREG_C.H;
+                    oRegSREG &= (byte)SREG_C.H;
 
                 bool flagV = GetBitStatus(resValue, 7) && !GetBitStatus(vrgValue, 7) && !GetBitStatus(calcValue, 7) || !GetBitStatus(resValue, 7) && GetBitStatus(vrgValue, 7) && GetBitStatus(calcValue, 7);
                 if (flagV)
-                    Tras |= (byte)SREG_S.V;
+                    oRegSREG |= (byte)SREG_S.V;
                 else
-                    Tras &= (byte)SREG_C.V;
+                    oRegSREG &= (byte)SREG_C.V;
 
-                // flagS holds the N bit here and flagN holds the S bit. Each is written to the
-                // matching SREG position below.
-                flagS = GetBitStatus(calcValue, 7);
-                if (flagS)
-                    Tras |= (byte)SREG_S.N;
-                else
-                    Tras &= (byte)SREG_C.N;
-
-                bool flagN = flagS ^ flagV;
+                flagN = GetBitStatus(calcValue, 7);
                 if (flagN)
-                    Tras |= (byte)SREG_S.S;
+                    oRegSREG |= (byte)SREG_S.N;
                 else
-                    Tras &= (byte)SREG_C.S;
+                    oRegSREG &= (byte)SREG_C.N;
+
+                bool flagS = flagN ^ flagV;
+                if (flagS)
+                    oRegSREG |= (byte)SREG_S.S;
+                else
+                    oRegSREG &= (byte)SREG_C.S;
 
                 // The previous Z is ANDed in, so a chain of CP/CPC reports zero only when every
                 // byte compared equal.
@@ -891,22 +886,22 @@ namespace ElraRex {
                              !GetBitStatus(calcValue, 0) &
                              FlagZ;
                 if (flagZ)
-                    Tras |= (byte)SREG_S.Z;
+                    oRegSREG |= (byte)SREG_S.Z;
                 else
-                    Tras &= (byte)SREG_C.Z;
+                    oRegSREG &= (byte)SREG_C.Z;
 
                 bool flagC = !GetBitStatus(resValue, 7) & GetBitStatus(vrgValue, 7) |
                              GetBitStatus(vrgValue, 7) &
                              GetBitStatus(calcValue, 7) |
                              GetBitStatus(calcValue, 7) & !GetBitStatus(resValue, 7);
                 if (flagC)
-                    Tras |= (byte)SREG_S.C;
+                    oRegSREG |= (byte)SREG_S.C;
                 else
-                    Tras &= (byte)SREG_C.C;
+                    oRegSREG &= (byte)SREG_C.C;
 
                 // All flags are built in a copy and written back once, so Rd and the other SREG
                 // bits are not touched by CPC.
-                Flag = Tras;
+                Flag = oRegSREG;
 
                 UseCycle = 1;
                 NowPC += PC_STEP;
@@ -1410,58 +1405,58 @@ namespace ElraRex {
         public void ParseNibble8(uint _uiData) {
             // Bit 9 (store) times 2 plus bit 3 (Y instead of Z). This gives 0 = LD from Z, 1 = LD
             // from Y, 2 = ST to Z, 3 = ST to Y.
-            uint wordJA = 2 * ((_uiData / 0b10_0000_0000) % 2) + (_uiData / 8) % 2;
+            uint wordMode = 2 * ((_uiData / 0b10_0000_0000) % 2) + (_uiData / 8) % 2;
             // The 6-bit displacement q is scattered across the opcode: bits 0-2, bits 10-11 as
             // q3-q4, and bit 13 as q5. Opcodes reaching here through ParseNibbleA have bit 13 set,
             // so their q is at least 32.
-            uint wordJB = ((_uiData) % 8) + 8 * ((_uiData / 0b100_0000_0000) % 4) + 32 * ((_uiData / 0b10_0000_0000_0000) % 2);
+            uint wordQ = ((_uiData) % 8) + 8 * ((_uiData / 0b100_0000_0000) % 4) + 32 * ((_uiData / 0b10_0000_0000_0000) % 2);
             uint wordD = (_uiData / 16) % 32;
             // A zero displacement is plain LD/ST through Y or Z.
-            if (wordJB == 0) {
-                if (0 == wordJA) {
+            if (wordQ == 0) {
+                if (0 == wordMode) {
                     uint wordAddr = RegisterZ;
                     SetRegValue(wordD, GetDataSpace(wordAddr));
 
                     UseCycle = 1;
                     NowPC += PC_STEP;
-                } else if (1 == wordJA) {
+                } else if (1 == wordMode) {
                     uint wordAddr = RegisterY;
                     SetRegValue(wordD, GetDataSpace(wordAddr));
                     UseCycle = 1;
                     NowPC += PC_STEP;
-                } else if (2 == wordJA) {
+                } else if (2 == wordMode) {
                     SetDataSpace(RegisterZ, GetRegValue(wordD));
                     UseCycle = 2;
                     NowPC += PC_STEP;
                     System.Diagnostics.Trace.Write(NowPC.ToString("X") + "st\tZ, r1 RegisterZ:" + RegisterZ.ToString("X"));
-                } else if (3 == wordJA) {
+                } else if (3 == wordMode) {
                     SetDataSpace(RegisterY, GetRegValue(wordD));
                     UseCycle = 2;
                     NowPC += PC_STEP;
                 }
             } else {
-                if (0 == wordJA) {
-                    uint wordAddr = RegisterZ + wordJB;
+                if (0 == wordMode) {
+                    uint wordAddr = RegisterZ + wordQ;
                     SetRegValue(wordD, GetDataSpace(wordAddr));
                     UseCycle = 2;
                     NowPC += PC_STEP;
-                } else if (1 == wordJA) {
-                    uint wordAddr = RegisterY + wordJB;
+                } else if (1 == wordMode) {
+                    uint wordAddr = RegisterY + wordQ;
                     SetRegValue(wordD, GetDataSpace(wordAddr));
                     UseCycle = 2;
                     NowPC += PC_STEP;
-                } else if (2 == wordJA) {
-                    uint wordAddr = RegisterZ + wordJB;
+                } else if (2 == wordMode) {
+                    uint wordAddr = RegisterZ + wordQ;
                     SetDataSpace(wordAddr, GetRegValue(wordD));
                     UseCycle = 2;
                     NowPC += PC_STEP;
-                } else if (3 == wordJA) {
-                    uint wordAddr = RegisterY + wordJB;
+                } else if (3 == wordMode) {
+                    uint wordAddr = RegisterY + wordQ;
                     SetDataSpace(wordAddr, GetRegValue(wordD));
                     UseCycle = 2;
                     NowPC += PC_STEP;
                 } else {
-                    System.Diagnostics.Trace.Write(NowPC.ToString("X") + "[추가요청](80) (A0) wordSub:" + wordJA);
+                    System.Diagnostics.Trace.Write(NowPC.ToString("X") + "[추가요청](80) (A0) wordSub:" + wordMode);
                 }
             }
         }
@@ -1504,11 +1499,11 @@ namespace ElraRex {
             switch (wordSubb) {
             case 0x00:
             #region LDS
-            uint wRegZ;
+            uint wordAddr;
             // LDS is two words; the second word is the absolute data-space address, which is why
             // NowPC moves by two.
-            wRegZ = oMicom.ProgramMemory[NowPC + PC_STEP];
-            SetRegValue(wordConst, GetDataSpace(wRegZ));
+            wordAddr = oMicom.ProgramMemory[NowPC + PC_STEP];
+            SetRegValue(wordConst, GetDataSpace(wordAddr));
             UseCycle = 2;
             NowPC += PC_STEP;
             NowPC += PC_STEP;
@@ -1621,8 +1616,8 @@ namespace ElraRex {
             #region STS
             // STS is two words; the address word follows the opcode. Going through SetDataSpace
             // makes a store to a PORTx address update pins.
-            uint ST1 = oMicom.ProgramMemory[NowPC + 0x01];
-            SetDataSpace(ST1, GetRegValue(byteREG3));
+            uint wordAddr = oMicom.ProgramMemory[NowPC + PC_STEP];
+            SetDataSpace(wordAddr, GetRegValue(byteREG3));
             UseCycle = 2;
             NowPC += PC_STEP;
             NowPC += PC_STEP;
@@ -1910,31 +1905,31 @@ namespace ElraRex {
             #endregion
             case 0x0A:
             #region DEC
-            uint wordRegX = GetRegValue(byteREG3);
+            uint wordRegValue = GetRegValue(byteREG3);
             // Decrementing 0 wraps in uint to 0xFFFFFFFF. Only the low byte, 0xFF, is stored and
             // tested.
-            uint wordRegY = wordRegX - 0x01;
-            if (wordRegY >= 0x100) {
+            uint wordRegResult = wordRegValue - 0x01;
+            if (wordRegResult >= 0x100) {
                 System.Diagnostics.Trace.Write(" DEC  R24 if (R >= 0x100) ");
             }
-            SetRegValue(byteREG3, wordRegY);
-            FlagV = ((!GetBitStatus(wordRegY, 0x07)) &
-                          GetBitStatus(wordRegY, 0x06) &
-                          GetBitStatus(wordRegY, 0x05) &
-                          GetBitStatus(wordRegY, 0x04) &
-                          GetBitStatus(wordRegY, 0x03) &
-                          GetBitStatus(wordRegY, 0x02) &
-                          GetBitStatus(wordRegY, 0x01) &
-                          GetBitStatus(wordRegY, 0x00));
-            FlagN = GetBitStatus(wordRegY, 0x07);
-            FlagZ = !GetBitStatus(wordRegY, 0x07) &
-                    !GetBitStatus(wordRegY, 0x06) &
-                    !GetBitStatus(wordRegY, 0x05) &
-                    !GetBitStatus(wordRegY, 0x04) &
-                    !GetBitStatus(wordRegY, 0x03) &
-                    !GetBitStatus(wordRegY, 0x02) &
-                    !GetBitStatus(wordRegY, 0x01) &
-                    !GetBitStatus(wordRegY, 0x00);
+            SetRegValue(byteREG3, wordRegResult);
+            FlagV = ((!GetBitStatus(wordRegResult, 0x07)) &
+                          GetBitStatus(wordRegResult, 0x06) &
+                          GetBitStatus(wordRegResult, 0x05) &
+                          GetBitStatus(wordRegResult, 0x04) &
+                          GetBitStatus(wordRegResult, 0x03) &
+                          GetBitStatus(wordRegResult, 0x02) &
+                          GetBitStatus(wordRegResult, 0x01) &
+                          GetBitStatus(wordRegResult, 0x00));
+            FlagN = GetBitStatus(wordRegResult, 0x07);
+            FlagZ = !GetBitStatus(wordRegResult, 0x07) &
+                    !GetBitStatus(wordRegResult, 0x06) &
+                    !GetBitStatus(wordRegResult, 0x05) &
+                    !GetBitStatus(wordRegResult, 0x04) &
+                    !GetBitStatus(wordRegResult, 0x03) &
+                    !GetBitStatus(wordRegResult, 0x02) &
+                    !GetBitStatus(wordRegResult, 0x01) &
+                    !GetBitStatus(wordRegResult, 0x00);
             FlagS = FlagN ^ FlagV;
             UseCycle = 1;
             NowPC += PC_STEP;
@@ -1954,19 +1949,19 @@ namespace ElraRex {
             // CALL is two words, and the 22-bit target is assembled from both. First-word bits 4-8
             // (bits 20-24 after the shift) move down to bits 17-21. First-word bit 0 stays at bit
             // 16, and the second word supplies bits 0-15.
-            uint wordJMPX = _uiData << 0x10;
-            wordJMPX |= oMicom.ProgramMemory[NowPC + PC_STEP];
-            uint wordJMPY1 = (wordJMPX & 0x01F00000) >> 0x03;
-            uint wordJMPY2 = (wordJMPX & 0b1_1111_1111_1111_1111);
+            uint wordCall = _uiData << 0x10;
+            wordCall |= oMicom.ProgramMemory[NowPC + PC_STEP];
+            uint wordHighBits = (wordCall & 0x01F00000) >> 0x03;
+            uint wordLowBits = (wordCall & 0b1_1111_1111_1111_1111);
 
-            uint wordJMPY = wordJMPY2 | wordJMPY1;
+            uint wordNewPC = wordLowBits | wordHighBits;
             // The return address skips both words of CALL.
-            uint wordJMPZ = (uint)(NowPC + PC_STEP + PC_STEP);
+            uint wordReturnPC = (uint)(NowPC + PC_STEP + PC_STEP);
             // Low byte is pushed first, so RET's first pop yields the high byte.
-            StackPush(wordJMPZ & 0xFF);
-            StackPush((wordJMPZ >> 0x08) & 0xFF);
+            StackPush(wordReturnPC & 0xFF);
+            StackPush((wordReturnPC >> 0x08) & 0xFF);
             UseCycle = 4;
-            NowPC = Convert.ToInt32(wordJMPY);
+            NowPC = Convert.ToInt32(wordNewPC);
             #endregion
             break;
             default:
@@ -2064,15 +2059,15 @@ namespace ElraRex {
         /// </summary>
         /// <param name="_uiData"></param>
         public void ParseNibble94(uint _uiData) {
-            uint wordRegD = _uiData % 0x8;
+            uint wordBit = _uiData % 0x8;
             // The I/O address is in bits 3-7 and the bit number in bits 0-2. Only the low 32 I/O
             // addresses are reachable, offset by 0x20 into data space.
             uint byteREG = (_uiData >> 0x03) & 0b11111;
             if (GetBitStatus(_uiData, 0x08)) {
-                SkipIf(!GetBitStatus(GetDataSpace((byte)(0x20 + byteREG)), wordRegD));
+                SkipIf(!GetBitStatus(GetDataSpace((byte)(0x20 + byteREG)), wordBit));
                 return;
             }
-            uint wvalTemp = SetBitStatus(GetDataSpace((byte)(0x20 + byteREG)), wordRegD, false);
+            uint wvalTemp = SetBitStatus(GetDataSpace((byte)(0x20 + byteREG)), wordBit, false);
             SetDataSpace((byte)(0x20 + byteREG), (byte)wvalTemp);
             UseCycle = 2;
             NowPC += PC_STEP;
@@ -2083,15 +2078,15 @@ namespace ElraRex {
         /// <param name="_uiData"></param>
         public void ParseNibble95(uint _uiData) {
             // Here the address comes from bits 3-7 and the bit number from bits 0-2.
-            uint wordRegD = (_uiData >> 0x03) & 0b11111;
-            uint byteREG = _uiData % 0x8;
-            wordRegD += 0x0020;
+            uint wordAddr = (_uiData >> 0x03) & 0b11111;
+            uint wordBit = _uiData % 0x8;
+            wordAddr += 0x0020;
             if (GetBitStatus(_uiData, 0x08)) {
-                SkipIf(GetBitStatus(GetDataSpace(wordRegD), byteREG));
+                SkipIf(GetBitStatus(GetDataSpace(wordAddr), wordBit));
                 return;
             }
-            uint byteBitStatus = SetBitStatus(GetDataSpace(wordRegD), byteREG, true);
-            SetDataSpace((byte)wordRegD, (byte)byteBitStatus);
+            uint byteBitStatus = SetBitStatus(GetDataSpace(wordAddr), wordBit, true);
+            SetDataSpace((byte)wordAddr, (byte)byteBitStatus);
             UseCycle = 2;
             NowPC += PC_STEP;
         }
@@ -2209,9 +2204,9 @@ namespace ElraRex {
         public void ParseNibbleE(uint _uiData) {
             // LDI: K is bits 8-11 and bits 0-3, and the target register is 16 + bits 4-7. For
             // example, 0xE5A3 loads 0x53 into r26.
-            uint wByteReg = (_uiData % 0b1_0000) + (16 * ((_uiData / 0b1_0000_0000) % 16));
+            uint wordConst = (_uiData % 0b1_0000) + (16 * ((_uiData / 0b1_0000_0000) % 16));
             uint byteReg = ((_uiData / 0b1_0000) % 0b1_0000) + 16;
-            SetRegValue(byteReg, wByteReg);
+            SetRegValue(byteReg, wordConst);
             UseCycle = 1;
             NowPC += PC_STEP;
         }
