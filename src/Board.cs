@@ -45,7 +45,7 @@ namespace ElraRex
             get { return SelectRectangle.Location; }
             set
             {
-                SelectRectangle.Location = new Point(value.X, value.Y);
+                SelectRectangle.Location = value;
                 SelectedStateBySelectionBox();
             }
         }
@@ -391,7 +391,7 @@ namespace ElraRex
                 }
                 foreach (Line l in GetSelectLines())
                 {
-                    SELRALINLineShape ls = (SELRALINLineShape)l.LShape;
+                    SELRALINLineShape ls = l.LShape;
                     // A wire is skipped only when both shadow ends hold the (-1,-1) marker;
                     // otherwise both ends are restored together.
                     if (ls.EdgeShadowPt1 == new Point(-1, -1) && ls.EdgeShadowPt2 == new Point(-1, -1))

@@ -35,7 +35,7 @@ namespace ElraRex
             {
                 for (int i = 0; i < DotCount.Width; i++)
                 {
-                    m_DotData[x, y, i, j] = Convert.ToBoolean(0x01UL == _fontdata % 2UL) ? (Byte)1 : (Byte)0;
+                    m_DotData[x, y, i, j] = 0x01UL == _fontdata % 2UL ? (Byte)1 : (Byte)0;
                     _fontdata = _fontdata / 2UL;
                 }
             }

@@ -499,8 +499,7 @@ namespace ElraRex
         /// </summary>
         private void Part_Paint(object sender, PaintEventArgs e)
         {
-            Point _pt = Location;
-            Point ptMain = new Point(_pt.X, Location.Y);
+            Point ptMain = Location;
             string stPartValue = "";
             int iTextPosX = 0;
             int iTextPosY = 0;
@@ -554,29 +553,19 @@ namespace ElraRex
                 e.Graphics.DrawLine(pen, ptStart, ptEnd);
                 if (PartGrid.VisiblePinName == true)
                 {
-                    var _with1 = e.Graphics;
-                    System.Drawing.Drawing2D.Matrix _Matrix = new System.Drawing.Drawing2D.Matrix();
-                    try
+                    if (0f != _RotateAngle)
                     {
-                        if (0f != _RotateAngle)
-                        {
-                            // The translate and rotate are undone in reverse order, so later
-                            // drawing is back in unrotated coordinates.
-                            e.Graphics.TranslateTransform(ptText.X, ptText.Y);
-                            e.Graphics.RotateTransform(-_RotateAngle);
-                            e.Graphics.DrawString(_partpin.Name, _font, Brushes.Black, 0f, 0f, _stringFormat);
-                            e.Graphics.RotateTransform(_RotateAngle);
-                            e.Graphics.TranslateTransform(-ptText.X, -ptText.Y);
-                        }
-                        else
-                        {
-                            _with1.DrawString(_partpin.Name, _font, Brushes.Black, ptText, _stringFormat);
-                        }
+                        // The translate and rotate are undone in reverse order, so later
+                        // drawing is back in unrotated coordinates.
+                        e.Graphics.TranslateTransform(ptText.X, ptText.Y);
+                        e.Graphics.RotateTransform(-_RotateAngle);
+                        e.Graphics.DrawString(_partpin.Name, _font, Brushes.Black, 0f, 0f, _stringFormat);
+                        e.Graphics.RotateTransform(_RotateAngle);
+                        e.Graphics.TranslateTransform(-ptText.X, -ptText.Y);
                     }
-                    finally
+                    else
                     {
-                        if (_Matrix != null)
-                            _Matrix.Dispose();
+                        e.Graphics.DrawString(_partpin.Name, _font, Brushes.Black, ptText, _stringFormat);
                     }
                 }
             }
@@ -586,7 +575,7 @@ namespace ElraRex
             }
                 if (PartGrid.DisUnitName.Visible)
                 {
-                    Point _pt2 = new Point(Location.X + PartGrid.DisUnitName.Location.X, Location.Y + PartGrid.DisUnitName.Location.Y); ;
+                    Point _pt2 = new Point(Location.X + PartGrid.DisUnitName.Location.X, Location.Y + PartGrid.DisUnitName.Location.Y);
                     e.Graphics.DrawString(UnitName, _font, Brushes.Black, _pt2);
                 }
 
@@ -640,8 +629,7 @@ namespace ElraRex
                 }
                 else
                 {
-                    var _with4 = new Rectangle(0, 0, 50, 50);
-                    this.Parent.Invalidate(_with4);
+                    this.Parent.Invalidate(new Rectangle(0, 0, 50, 50));
                     this.Invalidate();
                 }
             }

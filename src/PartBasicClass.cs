@@ -44,7 +44,7 @@ namespace ElraRex
             List<Microsoft.VisualBasic.PowerPacks.Shape> _shape = new List<Microsoft.VisualBasic.PowerPacks.Shape>();
             // The part draws itself as its only shape, so the array always holds exactly one
             // element.
-            _shape.Add((Shape)this);
+            _shape.Add(this);
             return _shape.ToArray();
         }
         public override void SetParent(ShapeContainer _c)

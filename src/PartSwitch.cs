@@ -77,7 +77,7 @@ namespace ElraRex
             {
                 if (p is SwitchPartPin)
                 {
-                    SwitchPartPin sp = p as SwitchPartPin; ;
+                    SwitchPartPin sp = p as SwitchPartPin;
                     sp.oButton.Parent = _c;
                 }
             }
@@ -132,7 +132,7 @@ namespace ElraRex
             this.oButton.BackStyle = BackStyle.Opaque;
             this.oButton.FillColor = System.Drawing.SystemColors.ControlLightLight;
             this.oButton.AccessibleRole = System.Windows.Forms.AccessibleRole.None;
-            this.oButton.FillStyle = Microsoft.VisualBasic.PowerPacks.FillStyle.Solid; ;
+            this.oButton.FillStyle = Microsoft.VisualBasic.PowerPacks.FillStyle.Solid;
             this.oButton.BorderWidth = 1;
             // Never true right after setting the width to 1. It only keeps the border at one pixel
             // or more.

@@ -24,9 +24,9 @@ namespace ElraRex
                     info.Verb = "runas";//administrator method
                     System.Diagnostics.Process.Start(info);
                 }
-                catch (Exception caller)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(caller.Message.ToString());
+                    MessageBox.Show(ex.Message);
                 }
             }
             else

@@ -78,7 +78,7 @@ namespace ElraRex
         {
             for (int i = 0; i < Length; ++i)
             {
-                this[i].DataBit = Convert.ToBoolean((1 == _fontdata % 2));
+                this[i].DataBit = 1 == _fontdata % 2;
                 _fontdata /= 2;
             }
         }
