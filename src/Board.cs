@@ -313,11 +313,11 @@ namespace ElraRex
             get { return m_Parts; }
             set { m_Parts = value; }
         }
-        private List<LineGroup> m_pLines = new List<LineGroup>();
+        private List<LineGroup> m_WireGroups = new List<LineGroup>();
         public List<LineGroup> oWireGroups
         {
-            get { return m_pLines; }
-            set { m_pLines = value; }
+            get { return m_WireGroups; }
+            set { m_WireGroups = value; }
         }
         private Point m_MouseDownPos = new Point(0, 0);
         private bool m_bShapeMouseDown = false;
@@ -1198,18 +1198,18 @@ namespace ElraRex
                         p.UnitName = GetProfileString(_stw, "UnitName", "NOUNIT", 255, WATSIMFileName);
                         p.PartGrid.HexaFileName = GetProfileString(_stw, "HexaFileName", "", 255, WATSIMFileName);
 
-                        string strAbsPath = GetProfileString(_stw, "HexaFileName", "", 255, WATSIMFileName);
-                        if (!string.IsNullOrEmpty(strAbsPath))
+                        string strHexaPath = GetProfileString(_stw, "HexaFileName", "", 255, WATSIMFileName);
+                        if (!string.IsNullOrEmpty(strHexaPath))
                         {
                             // A hex path with no folder part is taken as relative to the layout file's
                             // folder; this pairs with the relative form written by SavePart.
-                            if (string.IsNullOrEmpty(Path.GetDirectoryName(strAbsPath)))
+                            if (string.IsNullOrEmpty(Path.GetDirectoryName(strHexaPath)))
                             {
-                                p.PartGrid.HexaFileName = Path.GetDirectoryName(WATSIMFileName) + "\\" + strAbsPath;
+                                p.PartGrid.HexaFileName = Path.GetDirectoryName(WATSIMFileName) + "\\" + strHexaPath;
                             }
                             else
                             {
-                                p.PartGrid.HexaFileName = strAbsPath;
+                                p.PartGrid.HexaFileName = strHexaPath;
                             }
                         }
 
@@ -1408,17 +1408,17 @@ namespace ElraRex
         /// </summary>
         public void FuncThreadRun()
         {
-            Part plockpart = null;
+            Part clockPart = null;
             foreach (Part p in Parts)
             {
                 // Every part is initialised once before the loop; the Parts list is read here
                 // without the lock.
                 p.InitRun();
-                if (plockpart == null)
+                if (clockPart == null)
                 {
                     if (p.UnitName == "U1")
                     {
-                        plockpart = p;
+                        clockPart = p;
                     }
                 }
 
@@ -1439,9 +1439,9 @@ namespace ElraRex
                         p.DoWork();
 
                     }
-                    if (plockpart != null)
+                    if (clockPart != null)
                     {
-                        RunTime += (plockpart.UseCycle * OneClockTimeUs);
+                        RunTime += (clockPart.UseCycle * OneClockTimeUs);
                     }
                 }
             }

@@ -58,7 +58,7 @@ namespace ElraRex
             lblUrl.Size = new Size(41, 12);
             lblUrl.TabIndex = 0;
             lblUrl.Text = "배포처";
-            lblUrl.Click += new EventHandler(lblDate_Click);
+            lblUrl.Click += new EventHandler(lblUrl_Click);
 
             btnClose.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             btnClose.DialogResult = DialogResult.Cancel;
@@ -111,10 +111,9 @@ namespace ElraRex
         }
 
         /// <summary>
-        /// Wired to lblUrl's Click, not lblDate's; opens the distribution address in the default
-        /// browser.
+        /// Opens the distribution address in the default browser.
         /// </summary>
-        private void lblDate_Click(object sender, EventArgs e)
+        private void lblUrl_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("http://download.example");
         }

@@ -156,7 +156,7 @@ namespace ElraRex
         /// A pin counts as on when its StartVoltage is strictly above this level. A pin at exactly
         /// 2.0 V counts as off.
         /// </summary>
-        double m_iLedOnLevel = 2d;
+        double m_dLedOnLevel = 2d;
 
         public override int DoWork()
         {
@@ -237,37 +237,37 @@ namespace ElraRex
             if (bInputChanged)
             {
                 //PartPins[7] Pin : A
-                if (PartPins[7].RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (PartPins[7].RxPartsValue.StartVoltage > m_dLedOnLevel)
                     iValueByte |= 1;
                 else
                     iValueByte &= ~1;
-                if (PartPins[5].RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (PartPins[5].RxPartsValue.StartVoltage > m_dLedOnLevel)
                     iValueByte |= 2;
                 else
                     iValueByte &= ~2;
-                if (PartPins[3].RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (PartPins[3].RxPartsValue.StartVoltage > m_dLedOnLevel)
                     iValueByte |= 4;
                 else
                     iValueByte &= ~4;
-                if (PartPins[1].RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (PartPins[1].RxPartsValue.StartVoltage > m_dLedOnLevel)
                     iValueByte |= 8 ;
                 else
                     iValueByte &= ~8;
 
-                if (PartPins[0].RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (PartPins[0].RxPartsValue.StartVoltage > m_dLedOnLevel)
                     iValueByte |= 16;
                 else
                     iValueByte &= ~16;
 
-                if (PartPins[6].RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (PartPins[6].RxPartsValue.StartVoltage > m_dLedOnLevel)
                     iValueByte |= 32;
                 else
                     iValueByte &= ~32;
-                if (PartPins[4].RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (PartPins[4].RxPartsValue.StartVoltage > m_dLedOnLevel)
                     iValueByte |= 64;
                 else
                     iValueByte &= ~64;
-                if (PartPins[2].RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (PartPins[2].RxPartsValue.StartVoltage > m_dLedOnLevel)
                     iValueByte |= 128;
                 else
                     iValueByte &= ~128;
@@ -278,7 +278,7 @@ namespace ElraRex
             {
                 // Digit order is reversed. Common 12 drives oSegments[3] and common 6 drives
                 // oSegments[0].
-                if (ppCommon1.RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (ppCommon1.RxPartsValue.StartVoltage > m_dLedOnLevel)
                 {
                     this.sevenSegment41.oSegments[3].SetSetmentValue(iValueByte, true);
                 }
@@ -290,7 +290,7 @@ namespace ElraRex
                         | (int)BIT_NUM.BIT2 | (int)BIT_NUM.BIT3 | (int)BIT_NUM.BIT4
                         | (int)BIT_NUM.BIT5 | (int)BIT_NUM.BIT6 | (int)BIT_NUM.BIT7, true);
                 }
-                if (ppCommon2.RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (ppCommon2.RxPartsValue.StartVoltage > m_dLedOnLevel)
                 {
                     this.sevenSegment41.oSegments[2].SetSetmentValue(iValueByte, true);
                 }
@@ -300,7 +300,7 @@ namespace ElraRex
                         | (int)BIT_NUM.BIT2 | (int)BIT_NUM.BIT3 | (int)BIT_NUM.BIT4
                         | (int)BIT_NUM.BIT5 | (int)BIT_NUM.BIT6 | (int)BIT_NUM.BIT7, true);
                 }
-                if (ppCommon3.RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (ppCommon3.RxPartsValue.StartVoltage > m_dLedOnLevel)
                 {
                     this.sevenSegment41.oSegments[1].SetSetmentValue(iValueByte, true);
                 }
@@ -310,7 +310,7 @@ namespace ElraRex
                         | (int)BIT_NUM.BIT2 | (int)BIT_NUM.BIT3 | (int)BIT_NUM.BIT4
                         | (int)BIT_NUM.BIT5 | (int)BIT_NUM.BIT6 | (int)BIT_NUM.BIT7, true);
                 }
-                if (ppCommon4.RxPartsValue.StartVoltage > m_iLedOnLevel)
+                if (ppCommon4.RxPartsValue.StartVoltage > m_dLedOnLevel)
                 {
                     this.sevenSegment41.oSegments[0].SetSetmentValue(iValueByte, true);
                 }

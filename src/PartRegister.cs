@@ -59,17 +59,17 @@ namespace ElraRex
                 // Grid cells to pixels, e.g. cell (3,4) at GridSize 10 gives (30,40).
                 base.Location = new System.Drawing.Point(PartGrid.PartLocation.X * GridSize, PartGrid.PartLocation.Y * GridSize);
 
-                int width = Location.X;
-                int height = Location.Y;
+                int iX = Location.X;
+                int iY = Location.Y;
                 int i = 0;
                 //  저항 회로는 직선이 아닌 반드시 가는 길과 가지 않는 길을 명확하게 해줘야함
-                DrawLIneList[i++] = new Point(width, height + GridSize);
-                DrawLIneList[i++] = new Point(width + GridSize, height + (Height) + PartSizeGap.Height);
-                DrawLIneList[i++] = new Point(width + GridSize*2, height + -PartSizeGap.Height);
-                DrawLIneList[i++] = new Point(width + GridSize*3, height + (Height) + PartSizeGap.Height);
-                DrawLIneList[i++] = new Point(width + GridSize*4, height + -PartSizeGap.Height);
-                DrawLIneList[i++] = new Point(width + GridSize*5, height + (Height) + PartSizeGap.Height);
-                DrawLIneList[i++] = new Point(width + GridSize*6, height + GridSize);
+                DrawLIneList[i++] = new Point(iX, iY + GridSize);
+                DrawLIneList[i++] = new Point(iX + GridSize, iY + (Height) + PartSizeGap.Height);
+                DrawLIneList[i++] = new Point(iX + GridSize*2, iY + -PartSizeGap.Height);
+                DrawLIneList[i++] = new Point(iX + GridSize*3, iY + (Height) + PartSizeGap.Height);
+                DrawLIneList[i++] = new Point(iX + GridSize*4, iY + -PartSizeGap.Height);
+                DrawLIneList[i++] = new Point(iX + GridSize*5, iY + (Height) + PartSizeGap.Height);
+                DrawLIneList[i++] = new Point(iX + GridSize*6, iY + GridSize);
             }
         }
         public

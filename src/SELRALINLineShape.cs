@@ -127,7 +127,7 @@ namespace ElraRex
         /// <summary>
         /// 라인의 그려질 길이와 크기를 얻어 온다..
         /// </summary>
-        public Size GerVirtualSize()
+        public Size GetVirtualSize()
         {
             // This is the bounding box in pixels. For endpoints (3, 3) and (9, 3) with GridSize 8,
             // it is 48 wide by 0 high.
@@ -141,7 +141,7 @@ namespace ElraRex
         /// <summary>
         /// 라인이 그려질 종점 위치..
         /// </summary>
-        public Point GerVirtualLocation()
+        public Point GetVirtualLocation()
         {
             Point p = new Point();
 
@@ -177,8 +177,8 @@ namespace ElraRex
         {
             // The click point arrives relative to the bounding box and is converted here to board
             // pixels before hit-testing the handles.
-            _p.X = _p.X + GerVirtualLocation().X;
-            _p.Y = _p.Y + GerVirtualLocation().Y;
+            _p.X = _p.X + GetVirtualLocation().X;
+            _p.Y = _p.Y + GetVirtualLocation().Y;
             
 
             Rectangle r1 = GetRectangleEdge1();
