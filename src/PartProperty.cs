@@ -135,8 +135,7 @@ namespace ElraRex
             ret.DisUnitName.Location = DisUnitName.Location;
             ret.DisUnitName.Visible = DisUnitName.Visible;
             ret.UnitName = UnitName;
-            ret.oPartsValue = new PartsValue();
-            ret.oPartsValue.Copy(oPartsValue);
+            ret.oPartsValue = new PartsValue(oPartsValue);
             ret.PartPins = new List<PartPin>();
             foreach (PartPin pin in PartPins)
             {
