@@ -181,10 +181,7 @@ namespace ElraRex {
             return GetPIN(PORTARRAY_NUM.A);
         }
         public byte GetPINB() {
-            byte ret = 0;
-            for (int i = 0; i < 8; ++i)
-                ret |= Convert.ToByte(Convert.ToInt16(this.PartPins[this.PORTs[(int)PORTARRAY_NUM.B, i]].ValueTTL) << i);
-            return ret;
+            return GetPIN(PORTARRAY_NUM.B);
         }
         public byte GetPINE() {
             return GetPIN(PORTARRAY_NUM.E);
